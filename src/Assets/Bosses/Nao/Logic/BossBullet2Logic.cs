@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class BossBullet2Logic : MonoBehaviour
+{
+    public Vector3 direction;
+
+    private float timer;
+
+    private void Update()
+    {
+        transform.position += direction * Time.deltaTime * 8;
+
+        if (timer > 2)
+        {
+            Destroy(gameObject);
+        }
+
+        timer += Time.deltaTime;
+    }
+}

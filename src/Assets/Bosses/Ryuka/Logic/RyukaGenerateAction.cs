@@ -1,0 +1,89 @@
+using UnityEngine;
+
+public class RyukaGenerateAction : MonoBehaviour
+{
+    Decision Condition = Decision.RequestOccupy;
+
+    private Object obj;
+    private GameObject obj1;
+    private GameObject obj2;
+
+    private Vector3 originalSize;
+    private DamageEmitter emitter;
+
+    private PlayerListener listener;
+    private ViewParameter viewParameter;
+
+    private float timer;
+
+    private Vector3 target;
+    private Vector3 origin;
+
+    private GameObject child;
+
+    private void Awake()
+    {
+        target = transform.position + 3 * Vector3.up;
+        listener = PlayerListener.Attach(gameObject);
+        viewParameter = ViewParameter.Attach(gameObject);
+        child = transform.FindChild("RyukaBarrierView").gameObject;
+        emitter = DamageEmitter.Attach(child);
+        obj = Resources.Load("General/Charactors/Bosses/RyukaShadow/RyukaShadow");
+    }
+
+    private void OnActivate()
+    {
+        origin = transform.position;
+        rigidbody.constraints = rigidbody.constraints | RigidbodyConstraints.FreezePosition;
+        child.SetActiveRecursively(true);
+        emitter.enabled = false;
+        viewParameter.view = "Generate";
+        originalSize = child.transform.localScale;
+
+        timer = 0;
+    }
+
+    private void Update()
+    {
+        if(timer < 4)
+        {
+            transform.position = Vector3.Lerp(origin, target, Mathf.Clamp01((timer) / 3));
+            child.transform.localScale = originalSize * (timer + 1);
+        }
+        else
+        {
+                obj1 = (GameObject)Instantiate(obj);
+                obj1.transform.position = transform.position + Vector3.right * 1.5f;
+                obj1.rigidbody.AddForce(Vector3.right, ForceMode.VelocityChange);
+
+                obj2 = (GameObject)Instantiate(obj);
+                obj2.transform.position = transform.position + Vector3.left * 1.5f;
+                obj2.rigidbody.AddForce(Vector3.left, ForceMode.VelocityChange);
+
+                enabled = false;
+        }
+
+        timer += Time.deltaTime;
+    }
+
+    private void OnDeactivate()
+    {
+        rigidbody.constraints = rigidbody.constraints & ~RigidbodyConstraints.FreezePosition;
+        child.SetActiveRecursively(false);
+        viewParameter.view = null;
+        child.transform.localScale = originalSize;
+        emitter.enabled = true;
+    }
+
+    private void OnDestroy()
+    {
+        if(obj1 != null)
+        {
+            Destroy(obj1);
+        }
+        if(obj2 != null)
+        {
+            Destroy(obj2);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TextEmitter : MonoBehaviour
+{
+    public string[] text;
+    public Texture2D texture;
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ChangeMaterialReactor : MonoBehaviour 
+{
+	private Mediator mediator;
+	public string[] flags;
+	public Material material;
+
+	private void Awake()
+	{
+		mediator = Mediator.Attach(gameObject);
+	}
+
+	private void Update() 
+	{
+		bool react = true;
+		for (int i = 0; i < flags.Length; ++i)
+		{
+			react &= mediator.GetBool(flags[i], false);	
+		}
+		
+		if (react)
+		{
+			renderer.sharedMaterial = material;
+			Destroy(this);
+		}
+	}
+}
