@@ -37,13 +37,13 @@ public class IoLogic : MonoBehaviour {
 		rigidbody.drag = waterListener.positive ? 15 : 0;
 		rigidbody.AddForce(waterListener.force);
 		
-		directionParameter.direction = InputSingleton.getDirection(PlayerIndex.One);
-		if (InputSingleton.getDirected(PlayerIndex.One))
+		directionParameter.direction = InputSingleton.getDirection(InputSingleton.PLAYER_LAYER);
+		if (InputSingleton.getDirected(InputSingleton.PLAYER_LAYER))
 		{
-            actor.GetAction<IoMoveAction>().velocity = InputSingleton.getDirection(PlayerIndex.One);
+            actor.GetAction<IoMoveAction>().velocity = InputSingleton.getDirection(InputSingleton.PLAYER_LAYER);
 			actor.Request("Move");
 		}
-		if (InputSingleton.getActing(PlayerIndex.One))
+		if (InputSingleton.getActing(InputSingleton.PLAYER_LAYER))
 		{
 			if (catchListener.state == CatchListener.CatchState.Catched)
 			{
