@@ -145,6 +145,8 @@ namespace UnityEngine
 	{
 		public Vector3[] positions { get; private set; }
 
+		public LineRenderer() { positions = new Vector3[2]; }
+
 		public void SetVertexCount(int count) { positions = new Vector3[count]; }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}
