@@ -77,8 +77,8 @@ public class InputSingleton : MonoBehaviour {
 			}
 
 			rel = Vector2.ClampMagnitude(rel, 1);
-			mouseDirection = Vector3.Lerp(mouseDirection, rel, rel.magnitude);
-			Vector2.ClampMagnitude(mouseDirection, 1);
+			touchDirection = Vector3.Lerp(touchDirection, rel, rel.magnitude);
+			Vector2.ClampMagnitude(touchDirection, 1);
 		}
 
 		// mouse device directional check

@@ -7,6 +7,7 @@ public class Fader : MonoBehaviour {
 	float timer;
 	Texture2D texture;
 	bool isFadeIn = true;
+	string message;
 	
 	public static Fader Attach (GameObject obj) {
 		var component = obj.GetComponent<Fader>();
@@ -19,6 +20,10 @@ public class Fader : MonoBehaviour {
 	
 	void Update () {
 		this.timer -= Time.deltaTime;
+		if (this.message != null && this.timer <= 0) {
+			SendMessage (this.message);
+			this.message = null;
+		}
 	}
 	
 	void OnGUI () {
@@ -51,8 +56,9 @@ public class Fader : MonoBehaviour {
 		this.isFadeIn = true;
 	}
 	
-	public void FadeOut () {
+	public void FadeOut (string message = null) {
 		this.timer = this.period;
 		this.isFadeIn = false;
+		this.message = message;
 	}
 }

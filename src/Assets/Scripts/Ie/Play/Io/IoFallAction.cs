@@ -22,7 +22,7 @@ public class IoFallAction : MonoBehaviour {
 		catchListener = CatchListener.Attach(gameObject);
 	}
 
-	private void Activate()
+	private void OnActivate()
 	{
 		viewParameter.view = "Fall";
 	}
@@ -47,7 +47,7 @@ public class IoFallAction : MonoBehaviour {
         }
 	}
 	
-	private void Deactivate()
+	private void OnDeactivate()
 	{
 		viewParameter.view = null;
 	}

@@ -12,6 +12,7 @@ public class IoLogic : MonoBehaviour {
 
 	private void Awake()
 	{
+		InputSingleton.layer = InputSingleton.PLAYER_LAYER;
 		ShadowCaster.Attach(gameObject);
 		waterListener = WaterListener.Attach(gameObject);
 		catchListener = CatchListener.Attach(gameObject);

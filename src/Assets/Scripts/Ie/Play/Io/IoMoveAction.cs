@@ -23,7 +23,7 @@ public class IoMoveAction : MonoBehaviour {
 		viewParameter = ViewParameter.Attach(gameObject);
 	}
 
-	private void Activate()
+	private void OnActivate()
 	{
 		viewParameter.view = "Move";
 	}
@@ -60,7 +60,7 @@ public class IoMoveAction : MonoBehaviour {
 		}
 	}
 	
-	private void Deactivate()
+	private void OnDeactivate()
 	{
 		viewParameter.view = null;
 		rigidbody.drag = 0;
