@@ -8,7 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts as a new process would: a fresh engine, the scripts' statics at their first
-// values, its own save file, and a level's main camera.
+// values, its own save file, and a level's main camera. The layouts come from the player's Scenes,
+// as the levels put them in.
 public abstract class GameTest : IDisposable
 {
 	protected readonly string prefsFile = Path.GetTempFileName();
@@ -19,7 +20,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		foreach (Type type in typeof(IOSingleton).Assembly.GetTypes())
 			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
-		MainCamera();
+		Scenes.MainCamera();
 	}
 
 	public void Dispose()
@@ -27,20 +28,12 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsFile);
 	}
 
-	protected static GameObject MainCamera()
-	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		return camera;
-	}
-
 	// The host's level list; returns the names it is asked to load, in order.
 	protected static System.Collections.Generic.List<string> Levels(params string[] names)
 	{
 		var loaded = new System.Collections.Generic.List<string>();
 		Engine.levels.AddRange(names);
-		Engine.levelLoaded = name => { loaded.Add(name); MainCamera(); };
+		Engine.levelLoaded = name => { loaded.Add(name); Scenes.MainCamera(); };
 		return loaded;
 	}
 

@@ -78,6 +78,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		public T[] GetComponents<T>() where T : Component
+		{
+			return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)c).ToArray();
+		}
+
 		public T AddComponent<T>() where T : Component
 		{
 			T c = (T)Activator.CreateInstance(typeof(T), true);
