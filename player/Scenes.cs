@@ -77,13 +77,7 @@ public static class Scenes
 	// A sprite child: a MeshFilter, a renderer with a material, a 4x4 TextureCell and the view.
 	public static T View<T>(GameObject parent) where T : Component
 	{
-		GameObject view = Child(parent, "View");
-		view.AddComponent<MeshFilter>();
-		view.AddComponent<MeshRenderer>().sharedMaterial = new Material(null);
-		TextureCell cell = view.AddComponent<TextureCell>();
-		cell.verticalCount = 4;
-		cell.horizontalCount = 4;
-		return view.AddComponent<T>();
+		return Sprite(parent, "View", 4).AddComponent<T>();
 	}
 
 	// A child with a trigger collider, such as a barrier.
@@ -99,16 +93,21 @@ public static class Scenes
 		GameObject io = Character("Io", position);
 		Barrier(io, "IoBarrierView");
 		View<IoView>(io);
-		GameObject ring = Child(io, "LifeRing");
-		ring.AddComponent<MeshFilter>();
-		ring.AddComponent<MeshRenderer>().sharedMaterial = new Material(null);
-		TextureCell cell = ring.AddComponent<TextureCell>();
-		cell.verticalCount = 8;
-		cell.horizontalCount = 8;
-		ring.AddComponent<IoLifeRingLogic>();
+		Sprite(io, "LifeRing", 8).AddComponent<IoLifeRingLogic>();
 		io.AddComponent<IoLogic>();
 		io.AddComponent<IoGUI>();
 		return io;
+	}
+
+	static GameObject Sprite(GameObject parent, string name, int cells)
+	{
+		GameObject sprite = Child(parent, name);
+		sprite.AddComponent<MeshFilter>();
+		sprite.AddComponent<MeshRenderer>().sharedMaterial = new Material(null);
+		TextureCell cell = sprite.AddComponent<TextureCell>();
+		cell.verticalCount = cells;
+		cell.horizontalCount = cells;
+		return sprite;
 	}
 
 	static GameObject Child(GameObject parent, string name)
