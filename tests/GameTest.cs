@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +15,29 @@ using Xunit;
 // as the levels put them in.
 public abstract class GameTest : IDisposable
 {
+	// The scripts' statics as a new process has them, read before any test runs the game.
+	static readonly List<KeyValuePair<FieldInfo, object>> firstValues = FirstValues();
+
+	static List<KeyValuePair<FieldInfo, object>> FirstValues()
+	{
+		var values = new List<KeyValuePair<FieldInfo, object>>();
+		foreach (Type type in typeof(IOSingleton).Assembly.GetTypes())
+		{
+			if (type.ContainsGenericParameters) continue;
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly) values.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+		}
+		return values;
+	}
+
 	protected readonly string prefsFile = Path.GetTempFileName();
 
 	protected GameTest()
 	{
 		Engine.playerPrefsPath = prefsFile;
 		Engine.Reset();
-		foreach (Type type in typeof(IOSingleton).Assembly.GetTypes())
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		foreach (KeyValuePair<FieldInfo, object> first in firstValues) first.Key.SetValue(null, first.Value);
 		Scenes.MainCamera();
 	}
 
@@ -29,9 +47,9 @@ public abstract class GameTest : IDisposable
 	}
 
 	// The host's level list; returns the names it is asked to load, in order.
-	protected static System.Collections.Generic.List<string> Levels(params string[] names)
+	protected static List<string> Levels(params string[] names)
 	{
-		var loaded = new System.Collections.Generic.List<string>();
+		var loaded = new List<string>();
 		Engine.levels.AddRange(names);
 		Engine.levelLoaded = name => { loaded.Add(name); Scenes.MainCamera(); };
 		return loaded;

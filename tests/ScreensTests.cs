@@ -7,12 +7,6 @@ public class ScreensTests : GameTest
 {
 	// Statics whose first value is their default have no initialiser to run again: the save data
 	// and the unify flag start as a new process has them.
-	public ScreensTests()
-	{
-		IOSingleton.data = null;
-		SystemSingleton.EndUnify();
-	}
-
 	// Job 10: the fade ends in the named level, then fades back in and leaves nothing behind.
 	[Fact]
 	public void FadeEndLoadsTheNamedLevelOnceBlackAndThenGoes()
