@@ -91,7 +91,7 @@ public static class Scenes
 	public static GameObject Io(Vector3 position)
 	{
 		GameObject io = Character("Io", position);
-		Barrier(io, "IoBarrierView");
+		Barrier(io, "IoBarrierView").GetComponent<SphereCollider>().radius = 1;
 		View<IoView>(io);
 		Sprite(io, "LifeRing", 8).AddComponent<IoLifeRingLogic>();
 		io.AddComponent<IoLogic>();

@@ -79,7 +79,6 @@ public class PlayerTests : GameTest
 	{
 		GameObject io = PlayIo(new Vector3(0, 0.5f, 0));
 		GameObject barrier = io.transform.FindChild("IoBarrierView").gameObject;
-		barrier.GetComponent<SphereCollider>().radius = 1;
 		GameObject pom = Scenes.Character("Pom", new Vector3(1.2f, 0.5f, 0));
 		Scenes.View<PomView>(pom);
 		pom.AddComponent<PomLogic>();
