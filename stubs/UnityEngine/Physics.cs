@@ -151,7 +151,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Colliders())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if ((layerMask & (1 << c.gameObject.layer)) == 0 || Inside(c.bounds, origin)) continue;
 				float t;
 				if (Enter(c.bounds, origin, d, out t) && t <= distance && (!found || t < hitInfo.distance))
 				{
@@ -160,6 +160,12 @@ namespace UnityEngine
 				}
 			}
 			return found;
+		}
+
+		// As in Unity, a ray does not see the colliders it starts inside.
+		static bool Inside(Bounds b, Vector3 p)
+		{
+			return p.x > b.min.x && p.x < b.max.x && p.y > b.min.y && p.y < b.max.y && p.z > b.min.z && p.z < b.max.z;
 		}
 
 		// Where the ray enters the box (slab test); t is 0 from inside.
