@@ -20,7 +20,7 @@ public class QuadAnimator4 : MonoBehaviour {
 	}
 
 	private void Update () {
-		cell.verticalIndex=directionParameter.quadrant;
+		cell.verticalIndex=directionParameter.quadrant-1;
 		cell.horizontalIndex=Mathf.FloorToInt((timer%(4*period))/period);
 		timer+=Time.deltaTime;
 	}

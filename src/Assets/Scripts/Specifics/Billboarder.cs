@@ -16,7 +16,7 @@ public class Billboarder : MonoBehaviour
 		if(l != Vector3.zero)
 		{
 			Quaternion r = Quaternion.AngleAxis(
-				-Vector3.Angle(n, m),
+				Vector3.Angle(n, m),
 				l
 				);
 			transform.rotation = r;
