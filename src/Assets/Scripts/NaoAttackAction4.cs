@@ -62,7 +62,7 @@ public class NaoAttackAction4 : MonoBehaviour
         switch ( e )
         {
         case SwitcherEvent.Activate:
-            viewParameter.view = "Action3";
+            viewParameter.view = "Attack3";
             break;
 
         case SwitcherEvent.Update:
