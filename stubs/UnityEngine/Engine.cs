@@ -244,6 +244,8 @@ namespace UnityEngine
 			if (levelLoaded != null) levelLoaded(level);
 			foreach (GameObject o in survivors)
 				if (!o.destroyed && o.activeInHierarchy) o.Deliver("OnLevelWasLoaded", Application.loadedLevel, true);
+			// The load is the frame's end: what the level's objects destroy as they wake goes with it.
+			DestroyQueued();
 		}
 	}
 
