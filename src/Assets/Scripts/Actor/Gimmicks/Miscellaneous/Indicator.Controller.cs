@@ -4,7 +4,7 @@ using UnityEngine;
 public class IndicatorLogic : MonoBehaviour
 {
     Unifier unifier = null;
-    PlayerListener listener = null;
+    AllyListener listener = null;
     DirectionParameter param = null;
 
     /// <summary>Awake</summary>
@@ -18,7 +18,7 @@ public class IndicatorLogic : MonoBehaviour
             Destroy(gameObject);
         }
 
-        listener = PlayerListener.Attach(gameObject);
+        listener = AllyListener.Attach(gameObject);
         listener.radius = 2.0f;
         param = DirectionParameter.Attach(gameObject);
     }
@@ -26,7 +26,7 @@ public class IndicatorLogic : MonoBehaviour
     /// <summary>Update</summary>
     void Update()
     {
-        param.direction = listener.direction;
+        param.direction = listener.Direction;
 
         if (listener.Positive)
         {
