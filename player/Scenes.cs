@@ -28,7 +28,7 @@ public static class Scenes
 			new GameObject("OpeningGUI").AddComponent<OpeningGUI>();
 			break;
 		case "MainScene":
-			new GameObject("MainSceneGUI").AddComponent<MainSceneGUI>().menu = Menu;
+			Engine.Put<MainSceneGUI>(new GameObject("MainSceneGUI"), gui => gui.menu = Menu);
 			break;
 		case "GameOverScene":
 			new GameObject("GameOverGUI").AddComponent<GameOverGUI>();

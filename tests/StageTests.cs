@@ -323,19 +323,13 @@ public class StageTests : GameTest
 	public void NoDamageWatcherLowersItsFlagWhenIoIsHurt()
 	{
 		GameObject io = Play();
-		Mediator mediator = new GameObject("Watcher").AddComponent<UnhurtWatcher>().GetComponent<Mediator>();
+		Mediator mediator = Engine.Put<NoDamageWatcher>(new GameObject("Watcher"), w => w.keys = new[] { "Unhurt" }).GetComponent<Mediator>();
 		Engine.Run(0.5f);
 		Assert.True(mediator.GetBool("Unhurt", false));
 
 		ExplosionLogic.Raise(io.transform.position, false, true);
 		Engine.Run(0.1f);
 		Assert.False(mediator.GetBool("Unhurt", true));
-	}
-
-	// The stage's inspector gives the watcher its keys before it wakes.
-	class UnhurtWatcher : NoDamageWatcher
-	{
-		UnhurtWatcher() { keys = new[] { "Unhurt" }; }
 	}
 
 	static readonly Vector3 Home = new Vector3(2, 0.5f, 0);

@@ -97,6 +97,9 @@ namespace UnityEngine
 			Input.touches = Array.ConvertAll(deltaPositions, d => new Touch { deltaPosition = d });
 		}
 
+		// Puts a component on an object as a level does: the inspector's values first, then Awake.
+		public static T Put<T>(GameObject obj, Action<T> inspector) where T : Component { return obj.AddComponent(inspector); }
+
 		// Loads a level at once, as the engine does at start.
 		public static void Begin(string level) { LoadNow(level); }
 

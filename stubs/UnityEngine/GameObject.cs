@@ -83,10 +83,14 @@ namespace UnityEngine
 			return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)c).ToArray();
 		}
 
-		public T AddComponent<T>() where T : Component
+		public T AddComponent<T>() where T : Component { return AddComponent<T>(null); }
+
+		// With the values an inspector gives it set before Awake, as a scene loads them.
+		internal T AddComponent<T>(Action<T> inspector) where T : Component
 		{
 			T c = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(c);
+			if (inspector != null) inspector(c);
 			c.Awaken();
 			return c;
 		}
