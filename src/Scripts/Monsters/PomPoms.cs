@@ -165,6 +165,7 @@ public class RockPomWarpAction : MonoBehaviour
 		WarpLogic.Raise(transform.position);
 		transform.position = origin;
 		rigidbody.velocity = Vector3.zero;
+		enabled = false;
 	}
 	void OnDeactivate()
 	{

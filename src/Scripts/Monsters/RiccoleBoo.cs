@@ -50,7 +50,7 @@ public class BoomerangRiccoleLogic : MonoBehaviour
 			if(listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump1");
+				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump2");
 				actor.GetAction<BoomerangRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}
@@ -60,7 +60,7 @@ public class BoomerangRiccoleLogic : MonoBehaviour
 				{
 					Vector3 target = director.GetDirection();		
 					directionParameter.direction = target;
-					EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump2");
+					EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 					action.height = 0.8f;
 					action.target = target * 1.5f;
 					actor.Request("Charge1");

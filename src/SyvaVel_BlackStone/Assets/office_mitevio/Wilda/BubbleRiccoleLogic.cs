@@ -52,7 +52,7 @@ public class BubbleRiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				BubbleRiccoleFlowAction action = actor.GetAction<BubbleRiccoleFlowAction>("Flow");
+				BubbleRiccoleFlowAction action = actor.GetAction<BubbleRiccoleFlowAction>("Flow2");
 				action.direction = Vector3.up * 2.0f;
 				actor.GetAction<BubbleRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Flow2");

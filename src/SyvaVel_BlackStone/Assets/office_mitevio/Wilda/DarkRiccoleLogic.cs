@@ -57,7 +57,7 @@ public class DarkRiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
+				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump2");
 				actor.GetAction<DarkRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}
@@ -65,7 +65,7 @@ public class DarkRiccoleLogic : MonoBehaviour
 			{
 				Vector3 goal = director.GetDirection();
 				directionParameter.direction = goal;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump2");
+				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 				action.height = 0.5f;
 				action.target = goal * 1.5f;
 				actor.Request("Charge1");

@@ -56,7 +56,7 @@ public class RiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
+				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump2");
 				actor.GetAction<RiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}
@@ -64,7 +64,7 @@ public class RiccoleLogic : MonoBehaviour
 			{
 				Vector3 goal = director.GetDirection();
 				directionParameter.direction = goal;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump2");
+				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 				action.height = 0.8f;
 				action.target = goal * 1.5f;
 				actor.Request("Charge1");

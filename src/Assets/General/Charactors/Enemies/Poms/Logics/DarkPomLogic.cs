@@ -56,7 +56,7 @@ public class DarkPomLogic : MonoBehaviour
         actor.AddProAction<DarkPomAttackAction>("Attack");
         action = actor.AddAction<EnemyWaitAction>("Charge2");
         action.period = 0.5f;
-        action.viewName = "Charge2";
+        action.viewName = "Charge";
         actor.AddProAction<EnemyJumpAction>("Jump2");
         actor.AddAction<EnemyFallAction>("Fall");
     }

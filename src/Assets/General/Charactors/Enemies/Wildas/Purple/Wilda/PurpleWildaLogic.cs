@@ -30,7 +30,7 @@ public class PurpleWildaLogic : MonoBehaviour
 		directionParameter = DirectionParameter.Attach(gameObject);
 		director = Directer.Attach(gameObject);
 		lifeParameter = LifeParameter.Attach(gameObject);
-		lifeParameter.life = 3.0f;
+		lifeParameter.maxLife = 3.0f;
 		lifeParameter.life = 3.0f;
 		actor = BasicActor.Attach(gameObject);
 		actor.AddAction<EnemyDieAction>("Die");
