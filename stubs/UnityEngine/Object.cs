@@ -61,7 +61,5 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object && this == (Object)other; }
 
 		public override int GetHashCode() { return id; }
-
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 	}
 }
