@@ -81,8 +81,6 @@ namespace UnityEngine
 
 		static Engine() { Reset(); }
 
-		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-
 		// A virtual input (both an axis and a button): a value other than 0 holds it.
 		public static void SetInput(string name, float value) { Input.axes[name] = value; }
 

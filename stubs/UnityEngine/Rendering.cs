@@ -119,7 +119,7 @@ namespace UnityEngine
 		public bool castShadows { get; set; }
 		public bool receiveShadows { get; set; }
 		public bool useLightProbes { get; set; }
-		public MaterialPropertyBlock propertyBlock { get; private set; }
+		MaterialPropertyBlock propertyBlock;
 
 		public Renderer() { enabled = true; }
 
