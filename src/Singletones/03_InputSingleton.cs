@@ -78,7 +78,7 @@ public class InputSingleton : MonoBehaviour {
 
 			rel = Vector2.ClampMagnitude(rel, 1);
 			touchDirection = Vector3.Lerp(touchDirection, rel, rel.magnitude);
-			Vector2.ClampMagnitude(touchDirection, 1);
+			Vector2.ClampMagnitude(mouseDirection, 1);
 		}
 
 		// mouse device directional check

@@ -50,7 +50,7 @@ public class BoomerangRiccoleLogic : MonoBehaviour
 			if(listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump2");
+				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<BoomerangRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

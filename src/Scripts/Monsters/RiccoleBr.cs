@@ -50,7 +50,7 @@ public class BoneRiccoleLogic : MonoBehaviour
 			if(listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump2");
+				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<BoneRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

@@ -11,7 +11,7 @@ public class RyukaGenerateAction : MonoBehaviour
     private Vector3 originalSize;
     private DamageEmitter emitter;
 
-    private AllyListener listener;
+    private PlayerListener listener;
     private ViewParameter viewParameter;
 
     private float timer;
@@ -24,7 +24,7 @@ public class RyukaGenerateAction : MonoBehaviour
     private void Awake()
     {
         target = transform.position + 3 * Vector3.up;
-        listener = AllyListener.Attach(gameObject);
+        listener = PlayerListener.Attach(gameObject);
         viewParameter = ViewParameter.Attach(gameObject);
         child = transform.FindChild("RyukaBarrierView").gameObject;
         emitter = DamageEmitter.Attach(child);

@@ -24,7 +24,6 @@ public class RecovererLogic : MonoBehaviour {
 		if (allyListener.Positive)
 		{
 			StrageSingleton.CurrentMainPlay.Life += amount;
-			SoundSingleton.PlayAsync("General/Commons/Effects/Recoverer/res/RecovererSound", transform.position);
 			Destroy(gameObject);
 		}
 	}
