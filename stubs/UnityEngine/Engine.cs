@@ -1,5 +1,5 @@
 // The stand-in for Unity: the host's side (not Unity's own API). The player program and the tests
-// run frames through it, set the input device, the level list and the screen, and reset it.
+// run frames through it, set the input device and the level list, and reset it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -264,7 +264,7 @@ namespace UnityEngine
 			{
 				string line = raw.Trim();
 				int colon = line.IndexOf(':');
-				if (line.Length == 0 || line.StartsWith("#") || colon < 0) continue;
+				if (line.Length == 0 || colon < 0) continue;
 				string path = line.Substring(0, colon).Trim();
 				int slash = path.LastIndexOf('/');
 				GameObject o = new GameObject(root == null ? name + "(Clone)" : path.Substring(slash + 1));
@@ -309,17 +309,9 @@ namespace UnityEngine
 			Type type = f != null ? f.FieldType : p.PropertyType;
 			object v;
 			if (typeof(Object).IsAssignableFrom(type)) v = Resources.Load(value);
-			else if (type.IsEnum) v = Enum.Parse(type, value);
-			else if (type == typeof(Vector3))
-			{
-				string[] xyz = value.Split(',');
-				v = new Vector3(Parse(xyz[0]), Parse(xyz[1]), Parse(xyz[2]));
-			}
 			else v = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 			if (f != null) f.SetValue(target, v);
 			else p.SetValue(target, v);
 		}
-
-		static float Parse(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	}
 }
