@@ -99,7 +99,7 @@ public static class Scenes
 		return io;
 	}
 
-	static GameObject Sprite(GameObject parent, string name, int cells)
+	public static GameObject Sprite(GameObject parent, string name, int cells)
 	{
 		GameObject sprite = Child(parent, name);
 		sprite.AddComponent<MeshFilter>();

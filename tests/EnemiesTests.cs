@@ -327,7 +327,7 @@ public class EnemiesTests : GameTest
 		Assert.Equal(20, rise.y, 0.5f);
 		Assert.True(RunUntil(() => Find("RiccoleBubble(Clone)") != null, 1.5f));
 		GameObject bubble = Find("RiccoleBubble(Clone)");
-		Assert.Equal(new Vector3(-3, -15, 0), bubble.rigidbody.velocity, new Near(0.001f));
+		Near(new Vector3(-3, -15, 0), bubble.rigidbody.velocity, 0.001f);
 		Engine.Run(0.5f);
 		Assert.True(bubble.rigidbody.velocity.y > 0);
 		Engine.Run(1.4f);
@@ -336,7 +336,7 @@ public class EnemiesTests : GameTest
 		Assert.True(bubble == null);
 
 		Assert.Null(Doing(dry));
-		Assert.Equal(new Vector3(-3, 0.5f, 0), dry.transform.position, new Near(0.01f));
+		Near(new Vector3(-3, 0.5f, 0), dry.transform.position, 0.01f);
 	}
 
 	// Job 20: a Dezo goes back to its start, a ChaseDezo goes after Io, a CircularDezo runs its circle;
@@ -363,7 +363,7 @@ public class EnemiesTests : GameTest
 		Assert.Equal(1, Vector3.Distance(circler.transform.position, new Vector3(-5, 0.5f, 0)), 0.1f);
 
 		Engine.Run(0.5f);
-		Assert.Equal(new Vector3(-4, 0.5f, 0), circler.transform.position, new Near(0.3f));
+		Near(new Vector3(-4, 0.5f, 0), circler.transform.position, 0.3f);
 	}
 
 	// Job 20: a LinearDezo runs to the end of its line, disappears frame by frame, comes back at its
@@ -382,7 +382,7 @@ public class EnemiesTests : GameTest
 		Assert.True(RunUntil(() => dezo.transform.position == start, 2.5f));
 		Assert.Equal(Vector3.zero, dezo.rigidbody.velocity);
 		Engine.Run(2);
-		Assert.Equal(start, dezo.transform.position, new Near(0.001f));
+		Near(start, dezo.transform.position, 0.001f);
 		Assert.Equal(1, Cell(dezo).verticalIndex);
 		Engine.Run(0.7f);
 		Assert.True(dezo.transform.position.x > 0.3f);
@@ -452,14 +452,6 @@ public class EnemiesTests : GameTest
 		Engine.Run(0.1f);
 		Assert.Equal(3.5f, StrageSingleton.CurrentMainPlay.Life);
 		Assert.Equal(0, Count("Recoverer(Clone)"));
-	}
-
-	static GameObject Enemy<TView, TLogic>(string name, Vector3 at) where TView : Component where TLogic : Component
-	{
-		GameObject root = Scenes.Character(name, at);
-		Scenes.View<TView>(root);
-		root.AddComponent<TLogic>();
-		return root;
 	}
 
 	static GameObject Wilda(string kind, Vector3 at)
@@ -553,12 +545,4 @@ public class EnemiesTests : GameTest
 	}
 
 	static Vector3 PushOf(GameObject enemy, string action, float seconds) { return PushesOf(action, seconds, enemy)[0]; }
-
-	class Near : IEqualityComparer<Vector3>
-	{
-		readonly float tolerance;
-		public Near(float tolerance) { this.tolerance = tolerance; }
-		public bool Equals(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) <= tolerance; }
-		public int GetHashCode(Vector3 v) { return 0; }
-	}
 }

@@ -64,6 +64,20 @@ public abstract class GameTest : IDisposable
 		return io;
 	}
 
+	// A body with a sprite view and its logic, as a level puts an enemy in.
+	protected static GameObject Enemy<TView, TLogic>(string name, Vector3 at) where TView : Component where TLogic : Component
+	{
+		GameObject root = Scenes.Character(name, at);
+		Scenes.View<TView>(root);
+		root.AddComponent<TLogic>();
+		return root;
+	}
+
+	protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.0001f)
+	{
+		Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + " but was " + actual);
+	}
+
 	protected static int Count(string name)
 	{
 		return Engine.Objects.Count(o => o.name == name);

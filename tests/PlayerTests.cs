@@ -243,19 +243,6 @@ public class PlayerTests : GameTest
 		Assert.Equal(Vector3.zero, input.direction);
 	}
 
-	static T Sprite<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject o = new GameObject(name);
-		o.transform.parent = parent.transform;
-		o.transform.position = parent.transform.position;
-		o.AddComponent<MeshFilter>();
-		o.AddComponent<MeshRenderer>().sharedMaterial = new Material(null);
-		TextureCell cell = o.AddComponent<TextureCell>();
-		cell.verticalCount = 4;
-		cell.horizontalCount = 4;
-		return o.AddComponent<T>();
-	}
-
 	// Job 37: the walk and stop sprites show by the state the player sends; walking leaves dust that
 	// shows after a moment, shrinks and goes. The dust prefab is a plain object with DustLogic.
 	[Fact]
@@ -263,8 +250,8 @@ public class PlayerTests : GameTest
 	{
 		GameObject player = new GameObject("Player");
 		player.transform.position = new Vector3(0, 1, 0);
-		PlayerWalkView walk = Sprite<PlayerWalkView>(player, "Walk");
-		PlayerStopView stop = Sprite<PlayerStopView>(player, "Stop");
+		PlayerWalkView walk = Scenes.Sprite(player, "Walk", 4).AddComponent<PlayerWalkView>();
+		PlayerStopView stop = Scenes.Sprite(player, "Stop", 4).AddComponent<PlayerStopView>();
 		GameObject dust = new GameObject("Dust");
 		dust.AddComponent<MeshRenderer>();
 		dust.AddComponent<DustLogic>().lifeTime = 0.5f;

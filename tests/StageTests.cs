@@ -49,7 +49,7 @@ public class StageTests : GameTest
 	{
 		Play();
 		float life = StrageSingleton.CurrentMainPlay.Life;
-		GameObject pom = Pom(new Vector3(1.6f, 0.5f, 0));
+		GameObject pom = Enemy<PomView, PomLogic>("Pom", new Vector3(1.6f, 0.5f, 0));
 		ExplosionLogic.Raise(new Vector3(0.8f, 0.5f, 0));
 
 		Engine.Run(0.1f);
@@ -307,7 +307,7 @@ public class StageTests : GameTest
 	public void LessLifeWatcherRaisesItsFlagBelowItsLimit()
 	{
 		Play();
-		GameObject pom = Pom(new Vector3(3, 0.5f, 3));
+		GameObject pom = Enemy<PomView, PomLogic>("Pom", new Vector3(3, 0.5f, 3));
 		pom.AddComponent<LessLifeWatcher>().flags = new[] { "PomBeaten" };
 		Mediator mediator = pom.GetComponent<Mediator>();
 		Engine.Run(0.2f);
@@ -347,14 +347,6 @@ public class StageTests : GameTest
 	{
 		Scenes.Floor();
 		return Scenes.Io(new Vector3(0, 0.5f, 0));
-	}
-
-	static GameObject Pom(Vector3 at)
-	{
-		GameObject pom = Scenes.Character("Pom", at);
-		Scenes.View<PomView>(pom);
-		pom.AddComponent<PomLogic>();
-		return pom;
 	}
 
 	// A stage object: a collider, a mesh and its renderer (a body for what moves), then its logic.
