@@ -6,7 +6,7 @@ public static class Scenes
 {
 	public static readonly string[] Levels =
 	{
-		"OpeningScene", "MainScene", "GameOverScene", "EndingScene",
+		"OpeningScene", "MainScene", "GameOverScene", "EndingScene", "TrialClearScene", "FullClearScene",
 		"Stage1101", "Stage1201", "Stage1301", "Stage1401", "Stage1501", "Stage1601",
 	};
 
@@ -35,6 +35,12 @@ public static class Scenes
 			break;
 		case "EndingScene":
 			new GameObject("EndingGUI").AddComponent<EndingGUI>();
+			break;
+		case "TrialClearScene":
+			new GameObject("TrialClearGUI").AddComponent<TrialClearGUI>();
+			break;
+		case "FullClearScene":
+			new GameObject("FullClearGUI").AddComponent<FullClearGUI>();
 			break;
 		default:
 			Floor();

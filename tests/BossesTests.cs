@@ -15,6 +15,8 @@ public class BossesTests : GameTest
 		StrageSingleton.BeginTrialPlay(1);
 		Scenes.Floor();
 		io = Scenes.Io(new Vector3(0, 0.5f, -4));
+		// The camera held still, so that only a shake moves it.
+		CameraSingleton.LookAt(Vector3.zero);
 	}
 
 	// A boss as its stage puts it: the body, the barrier child and the view child before the logic.
@@ -385,14 +387,15 @@ public class BossesTests : GameTest
 		Assert.All(shadows, s => Assert.True(s == null));
 	}
 
-	// Job 23: a shadow, as Ryuka raises it, walks up to Io and attacks with its barrier, which hurts Io.
+	// Job 23: a shadow, raised in the air as Ryuka raises it, lands, walks up to Io and attacks with
+	// its barrier, which hurts Io.
 	[Fact]
 	public void RyukaShadowWalksToIoAndAttacks()
 	{
 		GameObject shadow = (GameObject)Object.Instantiate(Resources.Load("General/Charactors/Bosses/RyukaShadow/RyukaShadow"));
-		shadow.transform.position = new Vector3(0, 0.5f, 0);
+		shadow.transform.position = new Vector3(0, 3.5f, 0);
 		float life = StrageSingleton.CurrentMainPlay.Life;
-		Engine.Run(0.5f);
+		Engine.Run(1.2f);
 		Assert.Equal("Walk", Current(shadow));
 		Assert.True(shadow.rigidbody.velocity.z < -1);
 

@@ -9,8 +9,8 @@ using Xunit;
 // AllyEmitter publishes it.
 public class EnemiesTests : GameTest
 {
-	// Job 17: away from Io a Pom waits, charges and hops off in a wander direction; near Io it
-	// menaces, then dashes at Io.
+	// Job 17: away from Io a Pom waits, charges and hops off in a wander direction, again after a
+	// fall; near Io it menaces, then dashes at Io.
 	[Fact]
 	public void PomHopsAboutAwayFromIoAndDashesAtIoNearby()
 	{
@@ -28,6 +28,9 @@ public class EnemiesTests : GameTest
 		Assert.Equal(1.86f, Flat(hop).magnitude, 0.02f);
 		Assert.True(RunUntil(() => Doing(pom) == null && pom.transform.position.y < 0.51f, 1));
 		Assert.Equal(1.5f, Flat(pom.transform.position).magnitude, 0.1f);
+		pom.transform.position += 2 * Vector3.up; // off a ledge: it falls, lands and hops on
+		Assert.True(RunUntil(() => Doing(pom) == "Jump", 5));
+		Assert.True(RunUntil(() => Doing(pom) == null && pom.transform.position.y < 0.51f, 1));
 
 		io.transform.position = pom.transform.position + new Vector3(2, 0, 0);
 		Assert.True(RunUntil(() => Doing(pom) == "Menace", 0.1f));
@@ -401,9 +404,10 @@ public class EnemiesTests : GameTest
 
 		Assert.True(RunUntil(() => Doing(pom) == "Damage", 0.1f));
 		Assert.Equal(1, pom.GetComponent<LifeParameter>().life);
+		Engine.Frame(0.02f);
+		Assert.Equal(-5.4f, pom.rigidbody.velocity.x, 0.2f);
 		Engine.Run(0.1f);
 		Assert.Equal(2, Cell(pom).horizontalIndex);
-		Assert.Equal(-5.4f, pom.rigidbody.velocity.x, 0.1f);
 		barrier.transform.position = Vector3.up * 100;
 		Engine.Run(1);
 

@@ -28,7 +28,8 @@ public class PlayerTests : GameTest
 		return o.GetComponents<GUITextEx>().Where(t => t.enabled).Select(t => t.text).ToArray();
 	}
 
-	// Job 11: the keyboard and the touch drag push Io the way they point, and Io faces it.
+	// Job 11: the keyboard and the touch drag push Io the way they point, and Io faces it; let go, it
+	// stops on the floor, and the camera follows it.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -52,17 +53,26 @@ public class PlayerTests : GameTest
 
 		// Letting go ends the push; Io keeps facing the way it went.
 		if (touch) Engine.SetTouches(); else Engine.SetInput("Keyboard X", 0);
+		Vector3 released = io.transform.position;
 		Engine.Run(0.1f);
 		Assert.NotEqual("Walk", io.GetComponent<ViewParameter>().view);
 		Assert.Equal(Vector3.right, io.GetComponent<DirectionParameter>().direction);
+		Engine.Run(3);
+		Near(released, io.transform.position, 0.5f);
+		Near(io.transform.position + new Vector3(0, 1.2f, -4), Camera.main.transform.position, 0.05f);
 	}
 
+	// Job 11: walking in the air shows the fall; in water Io swims with drag.
 	[Fact]
-	public void IoSwimsWithDragInWater()
+	public void IoFallsAndSwimsWithDragInWater()
 	{
-		GameObject io = PlayIo(new Vector3(0, 0.5f, 0));
-		WaterEmitter water = Touching<WaterEmitter>(new Vector3(0, 0.5f, 0), 3);
+		GameObject io = PlayIo(new Vector3(0, 3, 0));
+		WaterEmitter water = Touching<WaterEmitter>(new Vector3(0, 50, 0), 3);
 		Engine.SetInput("Keyboard X", 1);
+		Engine.Run(0.4f);
+		Assert.Equal("Fall", io.GetComponent<ViewParameter>().view);
+		Engine.Run(0.5f);
+		water.transform.position = new Vector3(0, 0.5f, 0);
 		Engine.Run(0.5f);
 		Assert.Equal(15, io.rigidbody.drag);
 		Assert.Equal("Swim", io.GetComponent<ViewParameter>().view);
@@ -218,7 +228,8 @@ public class PlayerTests : GameTest
 		Assert.DoesNotContain("Hello", Shown(io));
 	}
 
-	// Job 37: a mouse drag past 3 pixels turns into a direction; letting go clears it.
+	// Job 37: a mouse drag past 3 pixels turns into a direction; letting go clears it. The right
+	// button begins and holds the action.
 	[Fact]
 	public void PlayerInputTurnsAMouseDragIntoFlags()
 	{
@@ -237,10 +248,14 @@ public class PlayerTests : GameTest
 		Engine.Frame(1 / 60f);
 		Assert.Equal(0.707f, input.direction.z, 3);
 
-		Engine.SetMouse(new Vector3(110, 120, 0), false);
+		Engine.SetMouse(new Vector3(110, 120, 0), false, true);
 		Engine.Frame(1 / 60f);
 		Assert.False(input.moving);
 		Assert.Equal(Vector3.zero, input.direction);
+		Assert.True(input.actionBegin && input.actioning);
+		Engine.Frame(1 / 60f);
+		Assert.False(input.actionBegin);
+		Assert.True(input.actioning);
 	}
 
 	// Job 37: the walk and stop sprites show by the state the player sends; walking leaves dust that

@@ -237,13 +237,12 @@ public class ScreensTests : GameTest
 	[Fact]
 	public void TrialClearKeepsBetterRecords()
 	{
-		var loaded = Levels(Scenes.Levels);
 		StrageSingleton.BeginTrialPlay(2);
 		IOSingleton.WriteFloat("Global/Record/Trial2/TimeRecord", 300);
 		IOSingleton.WriteInt("Global/Record/Trial2/LevelRecord", 1);
 		StrageSingleton.CurrentMainPlay.Level = 3;
 		StrageSingleton.CurrentMainPlay.Time = 200;
-		new GameObject("TrialClearGUI").AddComponent<TrialClearGUI>();
+		var loaded = Play("TrialClearScene");
 
 		Reread();
 		Assert.Equal(200, StrageSingleton.CurrentMainPlay.TimeRecord);
@@ -265,12 +264,11 @@ public class ScreensTests : GameTest
 	[InlineData(false, 15, 2000, 4)]
 	public void FullClearWritesTheRankAndDeletesTheRun(bool penalty, int level, float time, int rank)
 	{
-		var loaded = Levels(Scenes.Levels);
 		StrageSingleton.BeginFullPlay();
 		StrageSingleton.CurrentMainPlay.Level = level;
 		StrageSingleton.CurrentMainPlay.Time = time;
 		StrageSingleton.CurrentFullPlay.Penalty = penalty;
-		new GameObject("FullClearGUI").AddComponent<FullClearGUI>();
+		var loaded = Play("FullClearScene");
 
 		Reread();
 		Assert.Equal(rank, StrageSingleton.CurrentFullPlay.Rank);

@@ -442,9 +442,16 @@ public class ServicesTests : GameTest
 		Near(Vector3.back, sign.transform.rotation * Vector3.up);
 		Near(new Vector3(0, 3, -5), ex.transform.position);
 		ex.transform.position = new Vector3(0, 3, -2);
+		ex.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Engine.Frame(0.25f);
 		Near(new Vector3(0, 3, -1), star.transform.position);
 		Near(new Vector3(0.5f, 0.5f, 4), ex.position);
+		Near(Vector3.right, ex.rotation * Vector3.forward);
+		// A view position set at run time moves the object; its turn stays.
+		ex.position = new Vector3(0.5f, 0.5f, 3);
+		Engine.Run(0.5f, 4);
+		Near(new Vector3(0, 3, -3), ex.transform.position);
+		Near(Vector3.right, ex.transform.forward);
 	}
 
 	// Job 35: billboards face the camera, the rotater spins, the stretcher swings, the transposer

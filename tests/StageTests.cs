@@ -152,10 +152,12 @@ public class StageTests : GameTest
 		Assert.False(attack.enabled);
 		Release(io);
 		io.rigidbody.velocity = Vector3.right;
+		for (int i = 0; i < 3 && !attack.enabled; i++) Engine.Frame(1 / 60f);
+		Assert.True(attack.enabled);
+		Assert.Equal(7 * io.rigidbody.velocity.x, stone.rigidbody.velocity.x, 3);
 		Engine.Run(1);
 		Assert.True(attack.enabled);
-		Assert.Equal(7, stone.rigidbody.velocity.x, 3);
-		Assert.True(stone.transform.position.x > Away.x + 5);
+		Assert.True(stone.transform.position.x > Away.x + 2);
 
 		Engine.Run(1.1f);
 		Assert.False(attack.enabled);

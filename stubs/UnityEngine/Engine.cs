@@ -84,10 +84,11 @@ namespace UnityEngine
 		// A virtual input (both an axis and a button): a value other than 0 holds it.
 		public static void SetInput(string name, float value) { Input.axes[name] = value; }
 
-		public static void SetMouse(Vector3 position, bool leftButton)
+		public static void SetMouse(Vector3 position, bool leftButton, bool rightButton = false)
 		{
 			Input.mousePosition = position;
 			Input.mouseButtons[0] = leftButton;
+			Input.mouseButtons[1] = rightButton;
 		}
 
 		public static void SetTouches(params Vector2[] deltaPositions)

@@ -1,5 +1,6 @@
 // The stand-in for Unity: rigidbodies, colliders and a plain physics step (gravity, forces, drag,
-// constraints, contacts by overlapping bounds, floors that hold bodies up). No bounce, friction or rotation.
+// constraints, contacts by overlapping bounds, floors that hold bodies up with Unity's default dynamic
+// friction). No bounce, rotation or friction between two bodies.
 using System;
 using System.Collections.Generic;
 
@@ -221,8 +222,8 @@ namespace UnityEngine
 					if (!a.bounds.Intersects(b.bounds)) continue;
 					if (!a.isTrigger && !b.isTrigger)
 					{
-						if (rb == null) PushOut(ra, a, b);
-						else if (ra == null) PushOut(rb, b, a);
+						if (rb == null) PushOut(ra, a, b, dt);
+						else if (ra == null) PushOut(rb, b, a, dt);
 					}
 					long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
 					now[key] = new[] { a, b };
@@ -237,8 +238,9 @@ namespace UnityEngine
 
 		static bool IsGone(Collider c) { return c.destroyed || c.gameObject.destroyed; }
 
-		// A body in a collider without a Rigidbody is put back out along the shallowest axis and loses the speed into it.
-		static void PushOut(Rigidbody body, Collider mine, Collider wall)
+		// A body in a collider without a Rigidbody is put back out along the shallowest axis and loses the speed into it;
+		// resting on top, its speed along the surface drops by the default dynamic friction (0.6), never past zero.
+		static void PushOut(Rigidbody body, Collider mine, Collider wall, float dt)
 		{
 			if (body.isKinematic) return;
 			Bounds m = mine.bounds, w = wall.bounds;
@@ -250,6 +252,10 @@ namespace UnityEngine
 			body.transform.position += axis * push[best];
 			float into = Vector3.Dot(body.velocity, axis);
 			if (into < 0) body.velocity -= axis * into;
+			if (best != 2) return;
+			Vector3 along = new Vector3(body.velocity.x, 0, body.velocity.z);
+			float speed = along.magnitude;
+			if (speed > 0) body.velocity -= along * (Mathf.Min(speed, 0.6f * gravity.magnitude * dt) / speed);
 		}
 
 		// Trigger messages where either side is a trigger, else collision messages; to each collider's

@@ -47,9 +47,6 @@ public class ViewTransformEx : MonoBehaviour
 	
 	void Update()
 	{
-		position = Camera.main.WorldToViewportPoint(transform.position);
-		rotation = Camera.main.transform.rotation * Quaternion.Inverse(transform.rotation);
-		scale = transform.localScale;
 		if (transform.position != prePosition)
 		{
 			prePosition = transform.position;
@@ -59,7 +56,7 @@ public class ViewTransformEx : MonoBehaviour
 		if (transform.rotation != preRotation)
 		{
 			preRotation = transform.rotation;
-			rotation = Camera.main.transform.rotation * Quaternion.Inverse(transform.rotation);
+			rotation = transform.rotation * Quaternion.Inverse(Camera.main.transform.rotation);
 			eulerAngles = rotation.eulerAngles;
 			preViewRotation = rotation;
 			preViewEulerAngles = eulerAngles;

@@ -30,6 +30,14 @@ public class RyukaFallAction : MonoBehaviour
         viewParameter.view = "Fall";
     }
 
+    private void Update()
+    {
+        if (Condition() == Decision.Idle)
+        {
+            enabled = false;
+        }
+    }
+
     private void FixedUpdate()
     {
         if (enabled && Vector3.Dot(rigidbody.velocity, velocity) <= maxSpeed)

@@ -13,6 +13,7 @@ public class IoLogic : MonoBehaviour {
 	private void Awake()
 	{
 		InputSingleton.layer = InputSingleton.PLAYER_LAYER;
+		CameraSingleton.Chase(gameObject);
 		ShadowCaster.Attach(gameObject);
 		waterListener = WaterListener.Attach(gameObject);
 		catchListener = CatchListener.Attach(gameObject);

@@ -32,11 +32,11 @@ public class IoMoveAction : MonoBehaviour {
 	{
 		if (rigidbody.velocity.y > 1)
 		{
-			viewParameter.view = "Fall";
+			viewParameter.view = "Jump";
 		}
         else if (rigidbody.velocity.y < -1)
         {
-            viewParameter.view = "Jump";
+            viewParameter.view = "Fall";
         }
         else if (waterListener.positive)
 		{

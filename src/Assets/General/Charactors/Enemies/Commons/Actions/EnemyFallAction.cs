@@ -27,6 +27,14 @@ public class EnemyFallAction : MonoBehaviour {
 		viewParameter.view = "Fall";
 	}
 	
+	private void Update()
+	{
+		if (Condition() == Decision.Idle)
+		{
+			this.enabled = false;
+		}
+	}
+	
 	private void FixedUpdate()
 	{
 		if (this.enabled && Vector3.Dot(rigidbody.velocity, velocity) <= maxSpeed)
