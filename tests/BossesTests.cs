@@ -270,6 +270,13 @@ public class BossesTests : GameTest
 		Engine.Run(3.4f);
 		Assert.Equal(10, All("DarkStar(Clone)").Length);
 		Assert.True(stars.Min(s => Vector3.Distance(s.transform.position, io.transform.position)) < 3);
+
+		GameObject far = All("DarkStar(Clone)").Last(); // put 15 m off Io, away from Nao, it still closes in
+		far.transform.parent = null;
+		Vector3 start = far.transform.position = io.transform.position + new Vector3(15, 0, 0);
+		far.rigidbody.velocity = Vector3.zero;
+		Engine.Run(1f);
+		Assert.True(far.transform.position.x < start.x - 1);
 	}
 
 	// Job 22: Io's hit lowers Nao's life, knocks it back and shakes the camera; the next pattern follows.

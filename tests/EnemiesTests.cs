@@ -211,6 +211,18 @@ public class EnemiesTests : GameTest
 		Assert.All(bullets, b => Assert.False(b.renderer.enabled || b.collider.enabled));
 	}
 
+	// Job 18: a Wilda's bullets fly on over the floor and hurt Io 3 m away.
+	[Fact]
+	public void WildaBulletsReachIo()
+	{
+		StrageSingleton.BeginTrialPlay(1);
+		Scenes.Floor();
+		Scenes.Io(new Vector3(-3, 0.5f, -1));
+		Wilda("Wilda", new Vector3(0, 0.5f, 0));
+		float life = StrageSingleton.CurrentMainPlay.Life;
+		Assert.True(RunUntil(() => StrageSingleton.CurrentMainPlay.Life < life, 4));
+	}
+
 	// Job 18: the three-life Wildas bear two hits and die on the third.
 	[Theory]
 	[InlineData("RedWilda")]

@@ -1,6 +1,6 @@
-// The stand-in for Unity: rigidbodies, colliders and a plain physics step (gravity, forces, drag,
-// constraints, contacts by overlapping bounds, floors that hold bodies up with Unity's default dynamic
-// friction). No bounce, rotation or friction between two bodies.
+// The stand-in for Unity: rigidbodies, colliders and a plain physics step (gravity unless useGravity is
+// false, forces, drag, constraints, contacts by overlapping bounds, floors that hold bodies up with Unity's
+// default dynamic friction against what presses them in). No bounce, rotation or friction between two bodies.
 using System;
 using System.Collections.Generic;
 
@@ -23,9 +23,10 @@ namespace UnityEngine
 		public float drag { get; set; }
 		public float mass { get; set; }
 		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
 
-		public Rigidbody() { mass = 1; }
+		public Rigidbody() { mass = 1; useGravity = true; }
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
@@ -45,7 +46,7 @@ namespace UnityEngine
 		internal void Step(float dt)
 		{
 			Vector3 v = velocity;
-			if (!isKinematic) v = (v + (Physics.gravity + acceleration) * dt) * Mathf.Max(0, 1 - drag * dt);
+			if (!isKinematic) v = (v + ((useGravity ? Physics.gravity : Vector3.zero) + acceleration) * dt) * Mathf.Max(0, 1 - drag * dt);
 			acceleration = Vector3.zero;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
@@ -222,8 +223,8 @@ namespace UnityEngine
 					if (!a.bounds.Intersects(b.bounds)) continue;
 					if (!a.isTrigger && !b.isTrigger)
 					{
-						if (rb == null) PushOut(ra, a, b, dt);
-						else if (ra == null) PushOut(rb, b, a, dt);
+						if (rb == null) PushOut(ra, a, b);
+						else if (ra == null) PushOut(rb, b, a);
 					}
 					long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
 					now[key] = new[] { a, b };
@@ -239,8 +240,9 @@ namespace UnityEngine
 		static bool IsGone(Collider c) { return c.destroyed || c.gameObject.destroyed; }
 
 		// A body in a collider without a Rigidbody is put back out along the shallowest axis and loses the speed into it;
-		// resting on top, its speed along the surface drops by the default dynamic friction (0.6), never past zero.
-		static void PushOut(Rigidbody body, Collider mine, Collider wall, float dt)
+		// on top, its speed along the surface drops by at most the default dynamic friction (0.6) times the speed into
+		// the surface that the push-out took away, never past zero, and not at all when it was not moving into it.
+		static void PushOut(Rigidbody body, Collider mine, Collider wall)
 		{
 			if (body.isKinematic) return;
 			Bounds m = mine.bounds, w = wall.bounds;
@@ -252,10 +254,10 @@ namespace UnityEngine
 			body.transform.position += axis * push[best];
 			float into = Vector3.Dot(body.velocity, axis);
 			if (into < 0) body.velocity -= axis * into;
-			if (best != 2) return;
+			if (best != 2 || into >= 0) return;
 			Vector3 along = new Vector3(body.velocity.x, 0, body.velocity.z);
 			float speed = along.magnitude;
-			if (speed > 0) body.velocity -= along * (Mathf.Min(speed, 0.6f * gravity.magnitude * dt) / speed);
+			if (speed > 0) body.velocity -= along * (Mathf.Min(speed, -0.6f * into) / speed);
 		}
 
 		// Trigger messages where either side is a trigger, else collision messages; to each collider's
