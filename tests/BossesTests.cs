@@ -344,6 +344,23 @@ public class BossesTests : GameTest
 		Assert.True(ryuka.rigidbody.velocity.z < 0);
 	}
 
+	// Job 23: a low jump at a target higher than the jump itself still ends, and Ryuka lands.
+	[Fact]
+	public void RyukaJumpAtAHigherIoEnds()
+	{
+		GameObject ryuka = Boss<RyukaView>("Ryuka", new Vector3(0, 0.5f, 0));
+		ryuka.AddComponent<RyukaLogic>();
+		BasicActor actor = ryuka.GetComponent<BasicActor>();
+		actor.GetAction<RyukaJumpAction>().target = new Vector3(0, 1, -3);
+		actor.GetAction<RyukaJumpAction>().height = 0.4f;
+		actor.Request("Jump");
+		Engine.Run(0.1f);
+		Assert.Equal("Jump", Current(ryuka));
+		Engine.Run(1.5f);
+		Assert.Null(Current(ryuka));
+		Assert.Equal(0.5f, ryuka.transform.position.y, 2);
+	}
+
 	// Job 23: Io's hit lowers Ryuka's life, knocks it back and shakes the camera; then it backs off.
 	[Fact]
 	public void IosHitHurtsRyukaAndItBacksOff()
@@ -370,9 +387,12 @@ public class BossesTests : GameTest
 	public void RyukaRaisesTwoShadowsThatGoWithIt()
 	{
 		GameObject ryuka = PutRyuka(new Vector3(0, 0.5f, 0));
+		Engine.Run(0.5f);
 		Life(ryuka).life = 5;
 		Engine.Run(1f);
 		Assert.Equal("Generate", Current(ryuka));
+		// Its rising shows from the first of its frames, a quarter second each.
+		Assert.Equal(3, ryuka.transform.FindChild("View").GetComponent<TextureCell>().index);
 		Assert.True(ryuka.transform.position.y > 1);
 		Assert.Same(Resources.Load("Specific/res/Textures/BackGround/BossBack2"), GraphicsSingleton.background);
 		Assert.Empty(All("RyukaShadow(Clone)"));

@@ -125,6 +125,8 @@ public class PlayerTests : GameTest
 		Engine.Run(0.1f);
 		Assert.False(box.catched);
 		Assert.Equal("Release", io.GetComponent<ViewParameter>().view);
+		// The release shows its frames from the first, 0.05 s each.
+		Assert.Equal(2, io.transform.FindChild("View").GetComponent<TextureCell>().horizontalIndex);
 		Assert.False(io.transform.FindChild("IoBarrierView").gameObject.active);
 	}
 

@@ -298,7 +298,8 @@ public class ServicesTests : GameTest
 		sign.AddComponent<TextEmitter>().text = new[] { "Hello" };
 		GameObject river = Trigger("River", new Vector3(0, 0.2f, 0));
 		river.AddComponent<WaterEmitter>().force = new Vector3(2, 0, 0);
-		Trigger("Lake", new Vector3(0, 0.3f, 0)).AddComponent<WaterEmitter>().force = new Vector3(0, 0, 4);
+		WaterEmitter lake = Trigger("Lake", new Vector3(0, 0.3f, 0)).AddComponent<WaterEmitter>();
+		lake.force = new Vector3(0, 0, 4);
 		Engine.Run(0.2f);
 
 		Assert.Equal(2, hurt);
@@ -314,6 +315,12 @@ public class ServicesTests : GameTest
 		Assert.Equal(new Vector3(0, 0, 4), water.force);
 		Assert.Null(catcher.catchedObject);
 		Assert.False(carried.catched);
+
+		// Water that is destroyed where it touches is water no more.
+		UnityEngine.Object.Destroy(lake);
+		Engine.Run(0.1f);
+		Assert.False(water.positive);
+		Assert.Equal(Vector3.zero, water.force);
 	}
 
 	// Job 33: an enemy hears the attack touching it while the emitter is on, sees the ally within its
@@ -452,6 +459,11 @@ public class ServicesTests : GameTest
 		Engine.Run(0.5f, 4);
 		Near(new Vector3(0, 3, -3), ex.transform.position);
 		Near(Vector3.right, ex.transform.forward);
+		// The view turn is taken from the camera's pose: a camera turned right, a view pitched down.
+		Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
+		ex.eulerAngles = new Vector3(30, 0, 0);
+		Engine.Frame(0.25f);
+		Near(new Vector3(Mathf.Sqrt(3) / 2, -0.5f, 0), ex.transform.forward);
 	}
 
 	// Job 35: billboards face the camera, the rotater spins, the stretcher swings, the transposer
@@ -480,7 +492,8 @@ public class ServicesTests : GameTest
 		Near(new Vector3(1.1f, 0.9f, 1), jelly.localScale);
 		Near(toCamera, board.rotation * Vector3.back);
 		Near(toCamera, plane.rotation * Vector3.up);
-		Near(new Vector3(0.5f, 0.25f, 0), title.transform.localScale);
+		// A 2:1 picture on the 4:3 screen keeps its shape: half the width, a third of the height.
+		Near(new Vector3(0.5f, 1 / 3f, 0), title.transform.localScale);
 		Near(new Vector3(0.25f, 0.75f, 0.3f), title.transform.position);
 		io.transform.position = new Vector3(4, 0, 2);
 		Engine.Run(0.75f, 8);
@@ -502,6 +515,9 @@ public class ServicesTests : GameTest
 		GameObject line = new GameObject("RedLine");
 		line.AddComponent<LineRenderer>();
 		line.AddComponent<RedLineLogic>().radius = 2;
+		GameObject lamp = new GameObject("Lamp");
+		lamp.transform.position = new Vector3(0, 1, 0);
+		ShadowCaster.Attach(lamp);
 		Engine.Run(0.1f);
 
 		Projector shadow = pom.transform.FindChild("BlobShadow").GetComponent<Projector>();
@@ -512,6 +528,9 @@ public class ServicesTests : GameTest
 		Projector light = ryuka.transform.FindChild("BlobShadow").GetComponent<Projector>();
 		Assert.Equal(new object[] { 2f, 2.5f, "BlobLightMaterial", 0x200 },
 			new object[] { light.orthoGraphicSize, light.farClipPlane, light.material.name, light.ignoreLayers });
+		// Without a collider the shadow is half a metre wide and reaches the floor below.
+		Projector lampShadow = lamp.transform.FindChild("BlobShadow").GetComponent<Projector>();
+		Assert.Equal(new[] { 0.5f, 1.5f }, new[] { lampShadow.orthoGraphicSize, lampShadow.farClipPlane });
 
 		RenderSettings.fog = true;
 		RenderSettings.fogEndDistance = 10;
@@ -534,7 +553,7 @@ public class ServicesTests : GameTest
 		GameObject hud = new GameObject("HUD");
 		Texture2D picture = new Texture2D(512, 256);
 		GUITextureEx texture = GUITextureEx.CreateGUITexture(hud, picture, new Vector2(0.25f, 0.5f), 0.5f, new Rect(0.5f, 0, 0.5f, 0.5f), 0.6f);
-		GUITextEx.CreateGUIText(hud, "Io", new Vector2(0.5f, 0.25f), 0.7f);
+		GUITextEx label = GUITextEx.CreateGUIText(hud, "Io", new Vector2(0.5f, 0.25f), 0.7f);
 		Engine.Frame(1 / 60f);
 
 		GameObject[] shown = Shown();
@@ -548,6 +567,11 @@ public class ServicesTests : GameTest
 		Mesh text = shown[1].GetComponent<MeshFilter>().mesh;
 		Assert.Equal(8, text.vertices.Length);
 		Assert.Equal(new Vector2(9 / 32f, 15 / 16f), text.uv[0]);
+		// A new text gets a new mesh; the old one goes.
+		label.text = "Nao";
+		Engine.Frame(1 / 60f);
+		Assert.True(text == null);
+		Assert.Equal(12, shown[1].GetComponent<MeshFilter>().mesh.vertices.Length);
 
 		texture.enabled = false;
 		Assert.False(shown[0].active);

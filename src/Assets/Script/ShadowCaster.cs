@@ -29,7 +29,7 @@ public class ShadowCaster : MonoBehaviour {
 		obj.active=(QualitySingleton.Shadow)&&(!RenderSettings.fog||Mathf.Abs(transform.position.z-Camera.main.transform.position.z)<RenderSettings.fogEndDistance);
 		RaycastHit hit=new RaycastHit();
 		Vector3 p=transform.position;
-		p.z=gameObject.collider.bounds.min.z;
+		if(collider!=null)p.z=gameObject.collider.bounds.min.z;
 		if(Physics.Raycast(p,Vector3.down,out hit,10,2048)){
 			if(hit.collider==null){
 				projector.farClipPlane=5;

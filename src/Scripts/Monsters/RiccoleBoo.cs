@@ -132,7 +132,7 @@ public class RiccoleBoomerangLogic : MonoBehaviour
 	AllyListener allyListener;
 	AttackListener attackListener;
 	DamageEmitter damageEmitter;
-	void OnCollisionEnter(Collision collision)
+	void OnTriggerEnter(Collider collider)
 	{
 		if(timer > 1f)
 		{

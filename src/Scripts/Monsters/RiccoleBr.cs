@@ -132,7 +132,7 @@ public class RiccoleBoneLogic : MonoBehaviour
 	AttackListener attackListener;
 	DamageEmitter damageEmitter;
 	public AudioClip BombExplode;
-	void OnCollisionEnter(Collision collision)
+	void OnTriggerEnter(Collider collider)
 	{
 		if(timer > 1f)
 		{

@@ -114,9 +114,9 @@ public class TextListener : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (isImplementor && parent.current != null)
+        if (isImplementor && (object)parent.current != null)
         {
-            if (!parent.current.gameObject.active || !parent.current.enabled)
+            if (parent.current == null || !parent.current.gameObject.active || !parent.current.enabled)
             {
                 parent.current = null;
                 parent.text = null;

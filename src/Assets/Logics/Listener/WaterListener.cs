@@ -22,6 +22,7 @@ public class WaterListener : MonoBehaviour
     {
         Vector3 allFoce = Vector3.zero;
         int count = 0;
+        parent.current.RemoveAll(e => e == null);
         foreach (WaterEmitter e in parent.current)
         {
             if (e.enabled && e.gameObject.active)
@@ -94,6 +95,7 @@ public class WaterListener : MonoBehaviour
         {
             current.Clear();
             force = Vector3.zero;
+            positive = false;
         }
     }
 

@@ -115,6 +115,7 @@ public class GUITextureEx:MonoBehaviour{
 			color};
 			
 		if(texchanged){
+			if(mMaterial!=null)Destroy(mMaterial);
 			mMaterial=new Material((Shader)Resources.Load("General/res/Graphics/Shaders/GameGUI"));
 			mMaterial.mainTexture=mTexture;
 		}
@@ -176,6 +177,8 @@ public class GUITextureEx:MonoBehaviour{
 	}
 	void OnDestroy(){
 		Destroy(obj);
+		if(meshFilter!=null)Destroy(meshFilter.mesh);
+		if(mTexture!=null)Destroy(mMaterial);
 		
 	}
 }

@@ -28,7 +28,7 @@ public class SystemSingleton : MonoBehaviour
 			singleton = mSystemObject.AddComponent<SystemSingleton>();
 			DontDestroyOnLoad(mSystemObject);
 		}
-		if (!Debug.isDebugBuild) 
+		if (!Debug.isDebugBuild && mutex == null) 
 		{
 			Mutex boot = new Mutex(false, MUTEX_TEXT);
 			if (!boot.WaitOne(0, false))

@@ -38,7 +38,7 @@ public class FullClearGUI : MonoBehaviour
 		{
 			System.DateTime time = new System.DateTime();
 			time = time.AddSeconds(StrageSingleton.CurrentMainPlay.Time);
-			timeText.text = "Time "+time.ToString("mm:ss:ff");
+			timeText.text = "Time "+(time.Hour * 60 + time.Minute).ToString("00")+time.ToString(":ss:ff");
 		}
 
 		levelRecordText = GUITextEx.CreateGUIText(gameObject,
@@ -49,7 +49,7 @@ public class FullClearGUI : MonoBehaviour
 		{
 			System.DateTime time = new System.DateTime();
 			time = time.AddSeconds(StrageSingleton.CurrentMainPlay.TimeRecord);
-			timeRecordText.text = "Record "+time.ToString("mm:ss:ff");
+			timeRecordText.text = "Record "+(time.Hour * 60 + time.Minute).ToString("00")+time.ToString(":ss:ff");
 		}
 
 		levelUpdateText = GUITextEx.CreateGUIText(gameObject,

@@ -42,7 +42,7 @@ public class GuiTextureTransform : MonoBehaviour
 		float h = (float)guiTexture.texture.height;
 		transform.rotation = Quaternion.identity;
 		transform.localScale = ((w * Screen.height)>(h * Screen.width)) ?
-            new Vector3(1f, (h/w), 0)*size : new Vector3((w/h), 1f, 0)*size;
+            new Vector3(1f, (h/w) * Screen.width / Screen.height, 0)*size : new Vector3((w/h) * Screen.height / Screen.width, 1f, 0)*size;
 		transform.position = new Vector3(position.x, 1f - position.y, zOrder);
 	}
 	

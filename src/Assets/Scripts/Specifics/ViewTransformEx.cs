@@ -38,7 +38,7 @@ public class ViewTransformEx : MonoBehaviour
 		preViewRotation = rotation;
 		preViewScale = scale;
 		transform.position = Camera.main.ViewportToWorldPoint(position);
-		transform.rotation = rotation * Camera.main.transform.rotation;
+		transform.rotation = Camera.main.transform.rotation * rotation;
 		transform.localScale = scale;
 		prePosition = transform.position;
 		preRotation = transform.rotation;
@@ -56,7 +56,7 @@ public class ViewTransformEx : MonoBehaviour
 		if (transform.rotation != preRotation)
 		{
 			preRotation = transform.rotation;
-			rotation = transform.rotation * Quaternion.Inverse(Camera.main.transform.rotation);
+			rotation = Quaternion.Inverse(Camera.main.transform.rotation) * transform.rotation;
 			eulerAngles = rotation.eulerAngles;
 			preViewRotation = rotation;
 			preViewEulerAngles = eulerAngles;
@@ -78,7 +78,7 @@ public class ViewTransformEx : MonoBehaviour
 			rotation.eulerAngles = eulerAngles;
 			preViewRotation = rotation;
 			preViewEulerAngles = eulerAngles;
-			transform.rotation = rotation * Camera.main.transform.rotation;
+			transform.rotation = Camera.main.transform.rotation * rotation;
 			preRotation = transform.rotation;
 		}
 		if (preViewRotation != rotation)
@@ -86,7 +86,7 @@ public class ViewTransformEx : MonoBehaviour
 			eulerAngles = rotation.eulerAngles;
 			preViewRotation = rotation;
 			preViewEulerAngles = eulerAngles;
-			transform.rotation = rotation * Camera.main.transform.rotation;
+			transform.rotation = Camera.main.transform.rotation * rotation;
 			preRotation = transform.rotation;
 		}
 		if (preViewScale != scale)

@@ -1260,7 +1260,7 @@ public class Caller : MonoBehaviour
                 {
                     if(preCall == mCalls[i])
                     {
-                        preCall = null;
+                        FinalizeCall();
                     }
 
                     if(mCalls[i].callRemovedCalls != null)

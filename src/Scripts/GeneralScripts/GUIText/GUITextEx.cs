@@ -236,6 +236,7 @@ public class GUITextEx : MonoBehaviour {
 			}
 			_mesh.uv = _u;
 		}
+		Destroy (this.meshFilter.mesh);
 		this.meshFilter.mesh = _mesh;
 		this.meshRenderer.sharedMaterial = this.material;
 	}
@@ -305,6 +306,7 @@ public class GUITextEx : MonoBehaviour {
 			}
 			_mesh.uv = _u;
 		}
+		Destroy (this.meshFilter.mesh);
 		this.meshFilter.mesh = _mesh;
 		this.meshRenderer.sharedMaterial = this.material;
 	}

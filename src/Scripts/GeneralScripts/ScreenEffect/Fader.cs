@@ -61,4 +61,8 @@ public class Fader : MonoBehaviour {
 		this.isFadeIn = false;
 		this.message = message;
 	}
+	
+	void OnDestroy () {
+		Destroy (this.texture);
+	}
 }

@@ -36,7 +36,7 @@ public class TrialClearGUI : MonoBehaviour
 		if(!float.IsNaN(StrageSingleton.CurrentMainPlay.Time))
 		{
 			System.DateTime time = new System.DateTime(0); time = time.AddSeconds(StrageSingleton.CurrentMainPlay.Time);
-			this.timeText.text = "Time " + time.ToString("mm:ss:ff");
+			this.timeText.text = "Time " + (time.Hour * 60 + time.Minute).ToString("00") + time.ToString(":ss:ff");
 		}
 
 		this.levelRecordText = GUITextEx.CreateGUIText(this.gameObject,"Record " + StrageSingleton.CurrentMainPlay.LevelRecord.ToString("0"),new Vector2(0.475F,0.72F),1,1);
@@ -45,7 +45,7 @@ public class TrialClearGUI : MonoBehaviour
 		if(!float.IsNaN(StrageSingleton.CurrentMainPlay.TimeRecord))
 		{
 			System.DateTime time = new System.DateTime(0); time = time.AddSeconds(StrageSingleton.CurrentMainPlay.TimeRecord);
-			this.timeRecordText.text = "Record " + time.ToString("mm:ss:ff");
+			this.timeRecordText.text = "Record " + (time.Hour * 60 + time.Minute).ToString("00") + time.ToString(":ss:ff");
 		}
 
 		this.levelUpdateText = GUITextEx.CreateGUIText(this.gameObject,"New Record!",new Vector2(0.475F,0.83F),1,1);

@@ -26,7 +26,7 @@ public class RyukaJumpAction : MonoBehaviour
         float d = target.magnitude;
         Vector3 v = Vector3.Normalize(target);
 
-        period = 1 / (Mathf.Sqrt(Physics.gravity.magnitude / 2) / (Mathf.Sqrt(height) + Mathf.Sqrt(height - h)));
+        period = 1 / (Mathf.Sqrt(Physics.gravity.magnitude / 2) / (Mathf.Sqrt(height) + Mathf.Sqrt(Mathf.Max(height - h, 0))));
 
         v *= d / period;
         v.y = Mathf.Sqrt(2 * Physics.gravity.magnitude * height);

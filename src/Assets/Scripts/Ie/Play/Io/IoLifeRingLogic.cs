@@ -12,7 +12,7 @@ public class IoLifeRingLogic : MonoBehaviour {
 
 	private void Reflect()
 	{
-		textureCell.index = Mathf.FloorToInt(StrageSingleton.CurrentMainPlay.Life / StrageSingleton.CurrentMainPlay.MaxLife * 63);
+		textureCell.index = Mathf.FloorToInt(life / StrageSingleton.CurrentMainPlay.MaxLife * 63);
 	}
 
 	// Use this for initialization

@@ -12,6 +12,8 @@ public class IoView : MonoBehaviour {
 
 	private float timer;
 
+	private string preView;
+
 	private void Start()
 	{
 		cell = TextureCell.Attach(gameObject);
@@ -27,6 +29,11 @@ public class IoView : MonoBehaviour {
 
 		float s = StrageSingleton.CurrentMainPlay.Life / StrageSingleton.CurrentMainPlay.MaxLife;
 		cell.color = new Color(s, s, s, Mathf.Lerp(0.8f, 1, s));
+		if (viewParameter.view != null && preView != viewParameter.view)
+		{
+			timer = 0;
+			preView = viewParameter.view;
+		}
 		switch (viewParameter.view)
 		{
 		case "Die":

@@ -7,6 +7,7 @@ public class RyukaView : MonoBehaviour
     ViewParameter viewParameter; 
     TextureCell cell;
     float timer;
+    string preView;
 
     /* Unity Methods */
 
@@ -21,6 +22,12 @@ public class RyukaView : MonoBehaviour
     void Update ()
     {
         cell.verticalIndex = directionParameter.quarter;
+
+        if (viewParameter.view != null && preView != viewParameter.view)
+        {
+            timer = 0;
+            preView = viewParameter.view;
+        }
 
         switch (viewParameter.view)
         {

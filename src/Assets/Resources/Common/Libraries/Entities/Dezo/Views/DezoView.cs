@@ -38,7 +38,7 @@ public class DezoView : MonoBehaviour
             float state = mTimer;
 
             if (mState == "Appear")
-                state = 30 * APPEAR_SPEED - mTimer;
+                state = 28 * APPEAR_SPEED - mTimer;
 
             if (state < APPEAR_SPEED)
                 { cell.verticalIndex = 0; cell.horizontalIndex = 2; }
