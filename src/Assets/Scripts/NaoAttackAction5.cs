@@ -4,9 +4,9 @@ using System;
 public class NaoAttackAction5 : MonoBehaviour
 {
     private const int COPY_COUNT = 8;
-    private float f1;
-    private float f2;
-    private float f3;
+    private float frequencyX;
+    private float frequencyY;
+    private float frequencyZ;
     private AllyListener allyListener;
     private ViewParameter viewParameter;
     private float timer;
@@ -33,9 +33,9 @@ public class NaoAttackAction5 : MonoBehaviour
         rigidbody.velocity = Vector3.zero;
         allyListener.AllyObject.transform.position = new Vector3(0f, 1f, -8f);
         viewParameter.view = "Attack4";
-        f1 = UnityEngine.Random.Range( 0.4f, 0.5f );
-        f2 = UnityEngine.Random.Range( 0.4f, 0.5f );
-        f3 = UnityEngine.Random.Range( 0.4f, 0.5f );
+        frequencyX = UnityEngine.Random.Range( 0.4f, 0.5f );
+        frequencyY = UnityEngine.Random.Range( 0.4f, 0.5f );
+        frequencyZ = UnityEngine.Random.Range( 0.4f, 0.5f );
         Invoke( "CopyBoss", 3f );
     }
 
@@ -51,7 +51,7 @@ public class NaoAttackAction5 : MonoBehaviour
 
     private void FixedUpdate()
     {
-        var dest = new Vector3(Mathf.Sin(timer*f1)*8f, Mathf.Sin(timer*f2)+2f, Mathf.Sin(timer*f3)*8f);
+        var dest = new Vector3(Mathf.Sin(timer*frequencyX)*8f, Mathf.Sin(timer*frequencyY)+2f, Mathf.Sin(timer*frequencyZ)*8f);
         rigidbody.AddForce( 1.2f * (dest - transform.position - rigidbody.velocity * Time.deltaTime) / Time.deltaTime / Time.deltaTime, ForceMode.Acceleration );
     }
 

@@ -8,7 +8,7 @@ public class NaoAttackAction6 : MonoBehaviour
     private ViewParameter   viewParameter;
     private float           timer;
     private Vector3         origin;
-    private List<GameObject> objs;
+    private List<GameObject> bullets;
     private Decision Condition = Decision.RequestOnce;
 
     private void Awake()
@@ -27,13 +27,13 @@ public class NaoAttackAction6 : MonoBehaviour
         allyListener.AllyObject.transform.position = new Vector3(0f, 1f, -8f);
         timer = 0f;
         viewParameter.view = "Attack4";
-        objs = new List<GameObject>();
+        bullets = new List<GameObject>();
         for ( int i=0; i<6; i++ )
         {
-            var obj = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/BossBullet3") ) as GameObject;
-            obj.GetComponent<BossBullet3Logic>().center = transform.position;
-            obj.GetComponent<BossBullet3Logic>().seed = Mathf.PI*i/3f;
-            objs.Add( obj );
+            var bullet = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/BossBullet3") ) as GameObject;
+            bullet.GetComponent<BossBullet3Logic>().center = transform.position;
+            bullet.GetComponent<BossBullet3Logic>().seed = Mathf.PI*i/3f;
+            bullets.Add( bullet );
         }
         Invoke( "GenerateBullet2", 3.4f );
         Invoke( "GenerateBullet2", 3.8f );
@@ -78,8 +78,8 @@ public class NaoAttackAction6 : MonoBehaviour
         CancelInvoke();
         CameraSingleton.EndShake();
         viewParameter.view = null;
-        foreach ( var obj in objs )
-            Destroy( obj );
+        foreach ( var bullet in bullets )
+            Destroy( bullet );
     }
 
     private void OnDestroy()
@@ -89,8 +89,8 @@ public class NaoAttackAction6 : MonoBehaviour
 
     private void GenerateBullet2()
     {
-        var ins = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/BossBullet2") ) as GameObject;
-        ins.transform.position = transform.position;
-        ins.GetComponent<BossBullet2Logic>().direction = Vector3.ClampMagnitude( allyListener.Direction, 1f );
+        var bullet = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/BossBullet2") ) as GameObject;
+        bullet.transform.position = transform.position;
+        bullet.GetComponent<BossBullet2Logic>().direction = Vector3.ClampMagnitude( allyListener.Direction, 1f );
     }
 }

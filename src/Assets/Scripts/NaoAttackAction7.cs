@@ -66,10 +66,10 @@ public class NaoAttackAction7 : MonoBehaviour
         for ( int i=0; i<BULLET_COUNT; i++ )
         {
             float rad = Mathf.PI*i*2f/BULLET_COUNT;
-            GameObject obj = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/DarkStar") ) as GameObject;
-            obj.transform.position = transform.position + new Vector3( Mathf.Cos(rad), 0f, Mathf.Sin(rad) );
-            obj.rigidbody.velocity = new Vector3( Mathf.Cos(rad), 0f, Mathf.Sin(rad) ) * 3f;
-            obj.transform.parent = transform;
+            GameObject star = Instantiate( Resources.Load("General/Charactors/Bosses/Nao/DarkStar") ) as GameObject;
+            star.transform.position = transform.position + new Vector3( Mathf.Cos(rad), 0f, Mathf.Sin(rad) );
+            star.rigidbody.velocity = new Vector3( Mathf.Cos(rad), 0f, Mathf.Sin(rad) ) * 3f;
+            star.transform.parent = transform;
         }
     }
 

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class BossCopyLogic : MonoBehaviour
 {
-    private float f1;
-    private float f2;
-    private float f3;
-    private float f4;
-    private float f5;
-    private float f6;
+    private float frequencyX;
+    private float frequencyY;
+    private float frequencyZ;
+    private float phaseX;
+    private float phaseY;
+    private float phaseZ;
 
     private float timer;
 
@@ -29,14 +29,14 @@ public class BossCopyLogic : MonoBehaviour
         child = transform.FindChild("BossCopyBarrierView").gameObject;
         child.SetActiveRecursively(false);
 
-        f1 = Random.Range(0.4f, 0.5f);
-        f2 = Random.Range(0.4f, 0.5f);
-        f3 = Random.Range(0.4f, 0.5f);
-        f4 = Random.Range(0, Mathf.PI * 2);
-        f5 = Random.Range(0, Mathf.PI * 2);
-        f6 = Random.Range(0, Mathf.PI * 2);
+        frequencyX = Random.Range(0.4f, 0.5f);
+        frequencyY = Random.Range(0.4f, 0.5f);
+        frequencyZ = Random.Range(0.4f, 0.5f);
+        phaseX = Random.Range(0, Mathf.PI * 2);
+        phaseY = Random.Range(0, Mathf.PI * 2);
+        phaseZ = Random.Range(0, Mathf.PI * 2);
 
-        transform.position = new Vector3(Mathf.Sin(f4) * 8, Mathf.Sin(f5) + 2, Mathf.Sin(f6) * 8);
+        transform.position = new Vector3(Mathf.Sin(phaseX) * 8, Mathf.Sin(phaseY) + 2, Mathf.Sin(phaseZ) * 8);
     }
 
     private void Update()
@@ -62,7 +62,7 @@ public class BossCopyLogic : MonoBehaviour
 
     private void FixedUpdate()
     {
-        Vector3 destination = new Vector3(Mathf.Sin(timer * f1 + f4) * 8, Mathf.Sin(timer * f2 + f5) + 2, Mathf.Sin(timer * f3 + f6) * 8);
+        Vector3 destination = new Vector3(Mathf.Sin(timer * frequencyX + phaseX) * 8, Mathf.Sin(timer * frequencyY + phaseY) + 2, Mathf.Sin(timer * frequencyZ + phaseZ) * 8);
 
         rigidbody.AddForce(1.2f * (destination - transform.position - rigidbody.velocity * Time.deltaTime) / Time.deltaTime / Time.deltaTime, ForceMode.Acceleration);
     }

@@ -4,9 +4,9 @@ public class RyukaGenerateAction : MonoBehaviour
 {
     Decision Condition = Decision.RequestOccupy;
 
-    private Object obj;
-    private GameObject obj1;
-    private GameObject obj2;
+    private Object shadowPrefab;
+    private GameObject rightShadow;
+    private GameObject leftShadow;
 
     private Vector3 originalSize;
     private DamageEmitter emitter;
@@ -28,7 +28,7 @@ public class RyukaGenerateAction : MonoBehaviour
         viewParameter = ViewParameter.Attach(gameObject);
         child = transform.FindChild("RyukaBarrierView").gameObject;
         emitter = DamageEmitter.Attach(child);
-        obj = Resources.Load("General/Charactors/Bosses/RyukaShadow/RyukaShadow");
+        shadowPrefab = Resources.Load("General/Charactors/Bosses/RyukaShadow/RyukaShadow");
     }
 
     private void OnActivate()
@@ -52,13 +52,13 @@ public class RyukaGenerateAction : MonoBehaviour
         }
         else
         {
-                obj1 = (GameObject)Instantiate(obj);
-                obj1.transform.position = transform.position + Vector3.right * 1.5f;
-                obj1.rigidbody.AddForce(Vector3.right, ForceMode.VelocityChange);
+                rightShadow = (GameObject)Instantiate(shadowPrefab);
+                rightShadow.transform.position = transform.position + Vector3.right * 1.5f;
+                rightShadow.rigidbody.AddForce(Vector3.right, ForceMode.VelocityChange);
 
-                obj2 = (GameObject)Instantiate(obj);
-                obj2.transform.position = transform.position + Vector3.left * 1.5f;
-                obj2.rigidbody.AddForce(Vector3.left, ForceMode.VelocityChange);
+                leftShadow = (GameObject)Instantiate(shadowPrefab);
+                leftShadow.transform.position = transform.position + Vector3.left * 1.5f;
+                leftShadow.rigidbody.AddForce(Vector3.left, ForceMode.VelocityChange);
 
                 enabled = false;
         }
@@ -77,13 +77,13 @@ public class RyukaGenerateAction : MonoBehaviour
 
     private void OnDestroy()
     {
-        if(obj1 != null)
+        if(rightShadow != null)
         {
-            Destroy(obj1);
+            Destroy(rightShadow);
         }
-        if(obj2 != null)
+        if(leftShadow != null)
         {
-            Destroy(obj2);
+            Destroy(leftShadow);
         }
     }
 }
