@@ -32,14 +32,14 @@ public class BoneRiccoleLogic : MonoBehaviour
 		EnemyWaitAction action = actor.AddAction<EnemyWaitAction>("Charge1");
 		action.period = 0.5f;
 		action.viewName = "Charge";
-		EnemyJumpAction action2 = actor.AddProAction<EnemyJumpAction>("Jump1");
-		action2.height = 1;
+		EnemyJumpAction jumpAction = actor.AddProAction<EnemyJumpAction>("Jump1");
+		jumpAction.height = 1;
 		action = actor.AddAction<EnemyWaitAction>("Charge2");
 		action.period = 0.5f;
 		action.viewName = "Charge";
-		action2 = actor.AddProAction<EnemyJumpAction>("Jump2");
-		action2.height = 1;
-		action2.target = Vector3.zero;
+		jumpAction = actor.AddProAction<EnemyJumpAction>("Jump2");
+		jumpAction.height = 1;
+		jumpAction.target = Vector3.zero;
 		actor.AddProAction<BoneRiccoleThrowAction>("Throw");
 		actor.AddAction<EnemyFallAction>("Fall");
 	}
@@ -50,7 +50,6 @@ public class BoneRiccoleLogic : MonoBehaviour
 			if(listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action2 = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<BoneRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

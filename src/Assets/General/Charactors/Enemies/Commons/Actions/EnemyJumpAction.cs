@@ -25,12 +25,12 @@ public class EnemyJumpAction : MonoBehaviour
 		float d = target.magnitude;
 		if (d > 0.0f)
 		{	
-			Vector3 t = Vector3.Normalize(target);
+			Vector3 velocity = Vector3.Normalize(target);
 			float T = 1.0f/(Mathf.Sqrt(Physics.gravity.magnitude / 2) / 
 			              (Mathf.Sqrt(height) + Mathf.Sqrt(height - h)));
-			t *= d/T;
-			t.y = Mathf.Sqrt(2 * Physics.gravity.magnitude * height);
-			rigidbody.AddForce(t, ForceMode.VelocityChange);
+			velocity *= d/T;
+			velocity.y = Mathf.Sqrt(2 * Physics.gravity.magnitude * height);
+			rigidbody.AddForce(velocity, ForceMode.VelocityChange);
 		}
 		else
 		{

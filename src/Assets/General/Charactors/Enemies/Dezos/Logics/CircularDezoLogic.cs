@@ -24,9 +24,9 @@ public class CircularDezoLogic : MonoBehaviour
  
     void FixedUpdate()
     {
-        Vector3 direction = (origin + center - Quaternion.AngleAxis(360 * timer / period, Vector3.up) * center);
+        Vector3 target = origin + center - Quaternion.AngleAxis(360 * timer / period, Vector3.up) * center;
 
-        rigidbody.AddForce(1.2f * (direction - transform.position - rigidbody.velocity * Time.deltaTime) / Time.deltaTime / Time.deltaTime, ForceMode.Acceleration);
+        rigidbody.AddForce(1.2f * (target - transform.position - rigidbody.velocity * Time.deltaTime) / Time.deltaTime / Time.deltaTime, ForceMode.Acceleration);
             
         timer += Time.deltaTime;
     }

@@ -57,7 +57,6 @@ public class DarkRiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<DarkRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

@@ -56,7 +56,6 @@ public class RiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<RiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

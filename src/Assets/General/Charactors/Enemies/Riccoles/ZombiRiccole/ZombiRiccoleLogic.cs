@@ -56,7 +56,6 @@ public class ZombiRiccoleLogic : MonoBehaviour
 			if (listener.Positive)
 			{
 				directionParameter.direction = listener.Direction;
-				EnemyJumpAction action = actor.GetAction<EnemyJumpAction>("Jump1");
 				actor.GetAction<ZombiRiccoleThrowAction>().target = listener.Direction;
 				actor.Request("Charge2");
 			}

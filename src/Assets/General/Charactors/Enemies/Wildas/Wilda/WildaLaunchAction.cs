@@ -40,11 +40,11 @@ public class WildaLaunchAction : MonoBehaviour
 	{
 		while (timer > actionStep * attackPeriod / bulletCount && actionStep < bulletCount)
 		{
-			GameObject go = bullets[actionStep];
+			GameObject bullet = bullets[actionStep];
 			
-			go.transform.position = transform.position;
-			go.rigidbody.velocity = Quaternion.AngleAxis(360.0f * actionStep / bulletCount, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 2.0f;
-			go.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
+			bullet.transform.position = transform.position;
+			bullet.rigidbody.velocity = Quaternion.AngleAxis(360.0f * actionStep / bulletCount, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 2.0f;
+			bullet.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
 			actionStep++;
 		}
 		if (attackPeriod < timer){

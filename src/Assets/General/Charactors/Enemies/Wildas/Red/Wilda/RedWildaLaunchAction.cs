@@ -40,15 +40,15 @@ public class RedWildaLaunchAction : MonoBehaviour
 	{
 		while (timer * 2.0f > actionStep * attackPeriod / bulletCount && actionStep*2 < bulletCount)
 		{
-			GameObject go1 = bullets[actionStep * 2];
-			GameObject go2 = bullets[actionStep * 2 + 1];
+			GameObject bullet = bullets[actionStep * 2];
+			GameObject bulletWing = bullets[actionStep * 2 + 1];
 
-			go1.transform.position = transform.position;
-            go1.rigidbody.velocity = Quaternion.AngleAxis(180.0f * actionStep / bulletCount - 90.0f, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
-			go1.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
-			go2.transform.position = transform.position;
-			go2.rigidbody.velocity = Quaternion.AngleAxis(-180.0f * actionStep / bulletCount + 90.0f, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
-			go2.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
+			bullet.transform.position = transform.position;
+            bullet.rigidbody.velocity = Quaternion.AngleAxis(180.0f * actionStep / bulletCount - 90.0f, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
+			bullet.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
+			bulletWing.transform.position = transform.position;
+			bulletWing.rigidbody.velocity = Quaternion.AngleAxis(-180.0f * actionStep / bulletCount + 90.0f, Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
+			bulletWing.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
 			actionStep++;
 		}
 		if (attackPeriod < timer*2.0f){

@@ -40,11 +40,11 @@ public class SkyWildaLaunchAction : MonoBehaviour
 	{
 		while (timer > actionStep * attackPeriod / bulletCount && actionStep < bulletCount)
 		{
-			GameObject go1 = bullets[actionStep];
+			GameObject bullet = bullets[actionStep];
 			
-			go1.transform.position = transform.position;
-            go1.rigidbody.velocity = Quaternion.AngleAxis(30.0f * Mathf.Sin(actionStep * 30), Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
-			go1.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
+			bullet.transform.position = transform.position;
+            bullet.rigidbody.velocity = Quaternion.AngleAxis(30.0f * Mathf.Sin(actionStep * 30), Vector3.up) * Vector3.ClampMagnitude(direction, 1) * 5.0f;
+			bullet.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
 			actionStep++;
 		}
 		if (attackPeriod < timer){

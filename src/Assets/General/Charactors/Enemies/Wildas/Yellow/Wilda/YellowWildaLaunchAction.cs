@@ -40,15 +40,15 @@ public class YellowWildaLaunchAction : MonoBehaviour
 	{
 		while (timer > actionStep * attackPeriod / bulletCount && actionStep < bulletCount)
 		{
-			GameObject go = bullets[actionStep];
+			GameObject bullet = bullets[actionStep];
 
             Vector3 dirU = direction;
             dirU.y = 0.0f;
             dirU = Vector3.ClampMagnitude(dirU, 1);
             dirU.y = actionStep / 7.0f;
-			go.transform.position = transform.position;
-            go.rigidbody.velocity = Quaternion.AngleAxis(180.0f * actionStep / bulletCount, Vector3.up) * Vector3.ClampMagnitude(dirU, 1) * 5.0f;
-			go.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
+			bullet.transform.position = transform.position;
+            bullet.rigidbody.velocity = Quaternion.AngleAxis(180.0f * actionStep / bulletCount, Vector3.up) * Vector3.ClampMagnitude(dirU, 1) * 5.0f;
+			bullet.BroadcastMessage("FollowState", "Launch", SendMessageOptions.DontRequireReceiver);
 			actionStep++;
 		}
 		if (attackPeriod < timer){
