@@ -6,7 +6,7 @@ public class Directer : MonoBehaviour
     Vector2 predir;
     float mRange;
     float variance;
-    bool b = true;
+    bool useCos = true;
 
     public float range
     {
@@ -39,8 +39,8 @@ public class Directer : MonoBehaviour
     {
         float r = Mathf.Sqrt(-2.0f * Mathf.Log(UnityEngine.Random.value));
         float a = 2 * UnityEngine.Random.value * Mathf.PI;
-        float deviation = variance * r * (b ? Mathf.Cos(a) : Mathf.Sin(a));
-        b = !b;
+        float deviation = variance * r * (useCos ? Mathf.Cos(a) : Mathf.Sin(a));
+        useCos = !useCos;
         float angle = 2 * Mathf.PI * (float)Math.Tanh(deviation);
         float s = Mathf.Sin(angle);
         float c = Mathf.Cos(angle);

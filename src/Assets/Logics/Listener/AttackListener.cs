@@ -38,9 +38,9 @@ public class AttackListener : MonoBehaviour
             col.radius = radius;
             Rigidbody rid = obj.AddComponent<Rigidbody>();
             rid.isKinematic = true;
-            AttackListener dl = obj.AddComponent<AttackListener>();
-            dl.isImplementor = true;
-            dl.parent = this;
+            AttackListener implementor = obj.AddComponent<AttackListener>();
+            implementor.isImplementor = true;
+            implementor.parent = this;
         }
     }
 

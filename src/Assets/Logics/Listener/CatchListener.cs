@@ -70,10 +70,10 @@ public class CatchListener : MonoBehaviour
     {
         if (enabled)
         {
-            CatchEmitter d = collider.gameObject.GetComponent<CatchEmitter>();
-            if (d != null && d.enabled)
+            CatchEmitter emitter = collider.gameObject.GetComponent<CatchEmitter>();
+            if (emitter != null && emitter.enabled)
             {
-                catchableEmitter = d;
+                catchableEmitter = emitter;
             }
         }
     }
@@ -82,10 +82,10 @@ public class CatchListener : MonoBehaviour
     {
         if (enabled)
         {
-            CatchEmitter d = collision.gameObject.GetComponent<CatchEmitter>();
-            if (d != null && d.enabled)
+            CatchEmitter emitter = collision.gameObject.GetComponent<CatchEmitter>();
+            if (emitter != null && emitter.enabled)
             {
-                catchableEmitter = d;
+                catchableEmitter = emitter;
             }
         }
     }
@@ -94,10 +94,10 @@ public class CatchListener : MonoBehaviour
     {
         if (enabled)
         {
-            CatchEmitter d = collider.gameObject.GetComponent<CatchEmitter>();
-            if (d != null && d.enabled)
+            CatchEmitter emitter = collider.gameObject.GetComponent<CatchEmitter>();
+            if (emitter != null && emitter.enabled)
             {
-                catchableEmitter = d;
+                catchableEmitter = emitter;
             }
         }
     }
@@ -106,10 +106,10 @@ public class CatchListener : MonoBehaviour
     {
         if (enabled)
         {
-            CatchEmitter d = collision.gameObject.GetComponent<CatchEmitter>();
-            if (d != null && d.enabled)
+            CatchEmitter emitter = collision.gameObject.GetComponent<CatchEmitter>();
+            if (emitter != null && emitter.enabled)
             {
-                catchableEmitter = d;
+                catchableEmitter = emitter;
             }
         }
     }

@@ -30,9 +30,9 @@ public class TextListener : MonoBehaviour
             col.radius = radius;
             Rigidbody rid = obj.AddComponent<Rigidbody>();
             rid.isKinematic = true;
-            TextListener dl = obj.AddComponent<TextListener>();
-            dl.isImplementor = true;
-            dl.parent = this;
+            TextListener implementor = obj.AddComponent<TextListener>();
+            implementor.isImplementor = true;
+            implementor.parent = this;
         }
     }
 

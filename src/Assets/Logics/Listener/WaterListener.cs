@@ -20,7 +20,7 @@ public class WaterListener : MonoBehaviour
 
     public void Recalculate()
     {
-        Vector3 allFoce = Vector3.zero;
+        Vector3 allForce = Vector3.zero;
         int count = 0;
         parent.current.RemoveAll(e => e == null);
         foreach (WaterEmitter e in parent.current)
@@ -28,7 +28,7 @@ public class WaterListener : MonoBehaviour
             if (e.enabled && e.gameObject.active)
             {
                 count++;
-                allFoce += e.force;
+                allForce += e.force;
             }
         }
         parent.positive = count > 0;
@@ -38,7 +38,7 @@ public class WaterListener : MonoBehaviour
         }
         else
         {
-            parent.force = allFoce / count;
+            parent.force = allForce / count;
         }
     }
 
@@ -75,9 +75,9 @@ public class WaterListener : MonoBehaviour
             }
             Rigidbody rid = obj.AddComponent<Rigidbody>();
             rid.isKinematic = true;
-            WaterListener dl = obj.AddComponent<WaterListener>();
-            dl.isImplementor = true;
-            dl.parent = this;
+            WaterListener implementor = obj.AddComponent<WaterListener>();
+            implementor.isImplementor = true;
+            implementor.parent = this;
         }
     }
 

@@ -76,16 +76,16 @@ public class IoGUI : MonoBehaviour {
 		}
 		else
 		{
-			bool flag = true;
+			bool changed = true;
 			if (preText != null && textListener.text.Length == preText.Length)
 			{
-				flag = false;
+				changed = false;
 				for (int i = 0; i < textListener.text.Length; i++)
 				{
-					flag |= textListener.text[i] != preText[i];
+					changed |= textListener.text[i] != preText[i];
 				}
 			}
-			if (flag)
+			if (changed)
 			{
 				telop.Text = textListener.text;
 			}

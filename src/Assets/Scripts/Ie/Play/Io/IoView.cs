@@ -45,11 +45,11 @@ public class IoView : MonoBehaviour {
 			renderer.sharedMaterial = (Material)Resources.Load("General/Charactors/Players/Io/res/Materials/IoActionMaterial");
 			break;
 		case "Release":
-			cell.horizontalIndex = 3 - (int)Mathf.Min((int)(timer / 0.05f), 3);
+			cell.horizontalIndex = 3 - Mathf.Min((int)(timer / 0.05f), 3);
 			renderer.sharedMaterial = (Material)Resources.Load("General/Charactors/Players/Io/res/Materials/IoCatchMaterial");
 			break;
 		case "Catch":
-			cell.horizontalIndex = (int)Mathf.Min((int)(timer / 0.05f), 3);
+			cell.horizontalIndex = Mathf.Min((int)(timer / 0.05f), 3);
 			renderer.sharedMaterial = (Material)Resources.Load("General/Charactors/Players/Io/res/Materials/IoCatchMaterial");
 			break;
 		case "Attack":

@@ -13,7 +13,7 @@ public class WarpLogic : MonoBehaviour {
 		renderer.material = (Material)Resources.Load("General/Commons/Effects/Warp/res/WarpMaterial");
 		CountDestroyAction destroyAction = CountDestroyAction.Attach(gameObject);
 		destroyAction.period = 1;
-		Animator16 animater16 = Animator16.Attach(gameObject);
-		animater16.period = 0.0625f;
+		Animator16 animator = Animator16.Attach(gameObject);
+		animator.period = 0.0625f;
 	}
 }
