@@ -34,9 +34,6 @@ public class InputSingleton : MonoBehaviour {
 
 		// touch device directional check
 		if(Input.multiTouchEnabled) {
-			int w = Screen.width;
-			int h = Screen.height;
-
 			Vector2 rel = Vector3.zero;
 			bool exist = touchDirected;
 			bool acting = touchActing;

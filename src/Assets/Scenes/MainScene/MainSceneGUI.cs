@@ -139,7 +139,7 @@ public class MainSceneGUI : MonoBehaviour {
 	}
 	
 	void Start () {
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
 		GraphicsSingleton.background = null;
 		
 		Load();
@@ -305,11 +305,11 @@ public class MainSceneGUI : MonoBehaviour {
 				}
 				break;
 			case SwitcherEvent.Update:
-				if(InputSingleton.getDirectionLeft(1) && currentMenu < menus.Length - 1) {
+				if(InputSingleton.getDirectionLeft(InputSingleton.MENU_LAYER) && currentMenu < menus.Length - 1) {
 					switcher.Switch("MenuIncrease");
-				} else if(InputSingleton.getDirectionRight(1) && currentMenu > 0) {
+				} else if(InputSingleton.getDirectionRight(InputSingleton.MENU_LAYER) && currentMenu > 0) {
 					switcher.Switch("MenuDecrease");
-				} else if(InputSingleton.getActionEnd(1)) {
+				} else if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER)) {
 					switch(currentMenu) {
 						case 6:
 							break;
@@ -466,11 +466,11 @@ public class MainSceneGUI : MonoBehaviour {
 				
 				commands[currentCommand].color = new Color(1, 1, 1, 1 - 0.2F * Mathf.Abs(Time.timeSinceLevelLoad % 2 - 1));
 				
-				if(InputSingleton.getDirectionUp(1) && currentCommand < commands.Length - 1) {
+				if(InputSingleton.getDirectionUp(InputSingleton.MENU_LAYER) && currentCommand < commands.Length - 1) {
 					switcher.Switch("CommandUp");
-				} else if(InputSingleton.getDirectionDown(1) && currentCommand > 0) {
+				} else if(InputSingleton.getDirectionDown(InputSingleton.MENU_LAYER) && currentCommand > 0) {
 					switcher.Switch("CommandDown");
-				} else if(InputSingleton.getActionEnd(1)) {
+				} else if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER)) {
 					switch(currentCommand) {
 						case 0:
 							switcher.Switch("MenuStart");
@@ -625,11 +625,11 @@ public class MainSceneGUI : MonoBehaviour {
 				
 				decisions[currentDecision].color = new Color(1, 1, 1, 1 - 0.2F * Mathf.Abs(Time.timeSinceLevelLoad % 2 - 1));
 				
-				if(InputSingleton.getDirectionUp(1) && currentDecision < decisions.Length - 1) {
+				if(InputSingleton.getDirectionUp(InputSingleton.MENU_LAYER) && currentDecision < decisions.Length - 1) {
 					switcher.Switch("DecideUp");
-				} else if(InputSingleton.getDirectionDown(1) && currentDecision > 0) {
+				} else if(InputSingleton.getDirectionDown(InputSingleton.MENU_LAYER) && currentDecision > 0) {
 					switcher.Switch("DecideDown");
-				} else if(InputSingleton.getActionEnd(1)) {
+				} else if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER)) {
 					if(currentDecision == 0) {
 						SoundSingleton.Play("General/res/Audio/SE/CancelSound");
 						if(currentMenu == 9)

@@ -40,7 +40,7 @@ public class OpeningGUI : MonoBehaviour
 	private void Start()
 	{
 		// レイヤーを設定
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
 
 		// 背景画像をNULLにする
 		GraphicsSingleton.background = null;

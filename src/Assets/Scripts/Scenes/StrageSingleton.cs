@@ -156,7 +156,7 @@ public class StrageSingleton : MonoBehaviour
 			}
 			set
 			{
-				if (!(float.IsNaN(Time))) IOSingleton.WriteFloat(IOSingleton.ReadString("Global/Current", string.Empty)
+				if (!float.IsNaN(Time)) IOSingleton.WriteFloat(IOSingleton.ReadString("Global/Current", string.Empty)
 				                        + "Time", Mathf.Clamp(value, 0f, MaxTime));
 			}
 		}
@@ -221,7 +221,7 @@ public class StrageSingleton : MonoBehaviour
 		{
 			get
 			{
-				return (!float.IsNaN(Time) && (float.IsNaN(TimeRecord) || Time < TimeRecord));
+				return !float.IsNaN(Time) && (float.IsNaN(TimeRecord) || Time < TimeRecord);
 			}
 		}
 
@@ -229,7 +229,7 @@ public class StrageSingleton : MonoBehaviour
 		{
 			get
 			{
-				return (StrageSingleton.CurrentMainPlay.Level > LevelRecord);
+				return StrageSingleton.CurrentMainPlay.Level > LevelRecord;
 			}
 		}
 

@@ -34,7 +34,7 @@ public class FullClearGUI : MonoBehaviour
 		timeText = GUITextEx.CreateGUIText(gameObject,
 			"Time ----",
 			new Vector2(0.3f, 0.165f), 1.2f, 1f);
-		if (!(float.IsNaN(StrageSingleton.CurrentMainPlay.Time)))
+		if (!float.IsNaN(StrageSingleton.CurrentMainPlay.Time))
 		{
 			System.DateTime time = new System.DateTime();
 			time = time.AddSeconds(StrageSingleton.CurrentMainPlay.Time);
@@ -45,7 +45,7 @@ public class FullClearGUI : MonoBehaviour
 			"Record "+StrageSingleton.CurrentMainPlay.LevelRecord.ToString("0"), new Vector2(0.475f, 0.72f), 1f, 1f);
 		timeRecordText = GUITextEx.CreateGUIText(gameObject,
 			"----", new Vector2(0.35f, 0.31f), 1f, 1f);
-		if (!(float.IsNaN(StrageSingleton.CurrentMainPlay.TimeRecord)))
+		if (!float.IsNaN(StrageSingleton.CurrentMainPlay.TimeRecord))
 		{
 			System.DateTime time = new System.DateTime();
 			time = time.AddSeconds(StrageSingleton.CurrentMainPlay.TimeRecord);
@@ -72,7 +72,7 @@ public class FullClearGUI : MonoBehaviour
 		StrageSingleton.CurrentMainPlay.Delete();
 		StrageSingleton.Save();
 		SystemSingleton.EndUnify();
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
     }
 
 	void Update()
@@ -85,7 +85,7 @@ public class FullClearGUI : MonoBehaviour
 		timeUpdateText.color = color;
 		timer += Time.deltaTime;
 		
-		if (InputSingleton.getActionEnd(1))
+		if (InputSingleton.getActionEnd(InputSingleton.MENU_LAYER))
 		{
 			SoundSingleton.Play("General/res/Audio/SE/PushSound");
 			FadeEndLogic.Raise("EndingScene", 1.0f, 1.0f);

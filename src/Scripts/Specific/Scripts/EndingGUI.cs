@@ -11,11 +11,11 @@ public class EndingGUI : MonoBehaviour
 
 	void Start()
 	{
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
 		GraphicsSingleton.background = null;
 		MusicSingleton.clip = null;
 
-		this.trueEnd = (StrageSingleton.CurrentFullPlay.Rank > 1);
+		this.trueEnd = StrageSingleton.CurrentFullPlay.Rank > 1;
 
 		if(this.trueEnd)
 			SoundSingleton.Play("Specific/res/Music/EndingMusic2");
@@ -128,7 +128,7 @@ public class EndingGUI : MonoBehaviour
 			this.guiTexture.texture = Resources.Load("Specific/Scenes/EndingScene/res/EndingTexture2") as Texture;
 			this.guiTexture.size = 1;
 
-			if(InputSingleton.getActionEnd(1))
+			if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER))
 			{
 				SoundSingleton.Play("General/res/Audio/SE/PushSound");
 				FadeEndLogic.Raise("MainScene",3,1);

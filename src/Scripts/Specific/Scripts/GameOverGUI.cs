@@ -13,7 +13,7 @@ public class GameOverGUI : MonoBehaviour
 		MusicSingleton.volume = 1;
 
 		GraphicsSingleton.background = null;
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
 
 		this.gameOverLetters = new GUITextureEx[8];
 
@@ -50,7 +50,7 @@ public class GameOverGUI : MonoBehaviour
 
 
 
-		if(InputSingleton.getActionEnd(1))
+		if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER))
 		{
 			SoundSingleton.Play("General/res/Audio/SE/PushSound");
 			StrageSingleton.Save();

@@ -66,7 +66,7 @@ public class TrialClearGUI : MonoBehaviour
 		StrageSingleton.Save();
 		SystemSingleton.EndUnify();
 
-		InputSingleton.layer = 1;
+		InputSingleton.layer = InputSingleton.MENU_LAYER;
 	}
 
 	void Update()
@@ -78,7 +78,7 @@ public class TrialClearGUI : MonoBehaviour
 
 		this.timer += Time.deltaTime;
 
-		if(InputSingleton.getActionEnd(1))
+		if(InputSingleton.getActionEnd(InputSingleton.MENU_LAYER))
 		{
 			SoundSingleton.Play("General/res/Audio/SE/PushSound");
 			FadeEndLogic.Raise("MainScene",1,1);
