@@ -29,16 +29,16 @@ public class CameraSingleton:MonoBehaviour{
 		case 0:// fixed
 			break;
 		case 1:// visit
-			Vector3 diff=target-center-position;
-			position+=diff*Time.deltaTime*unitSpeed;
+			Vector3 toTarget=target-center-position;
+			position+=toTarget*Time.deltaTime*unitSpeed;
 			break;
 		case 2:// chase
 			if(chasedObject==null){
 				mode=0;
 				return;
 			}
-			Vector3 diff2=chasedObject.transform.position-center-position;
-			position+=diff2*Time.deltaTime*unitSpeed;
+			Vector3 toChased=chasedObject.transform.position-center-position;
+			position+=toChased*Time.deltaTime*unitSpeed;
 			break;
 		}
 		if(shaking||shakeTimer>0){

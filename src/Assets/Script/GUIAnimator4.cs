@@ -18,11 +18,11 @@ public class GUIAnimator4 : MonoBehaviour{
 		timer = 0;
 	}
 	private void Update () {
-		int a=Mathf.FloorToInt((timer)/period);
+		int frame=Mathf.FloorToInt(timer/period);
 		if(texture != null){
 			texture.texCoords=new Rect(
-				(a%horizontalCount)/(float)horizontalCount,
-				((a/horizontalCount)%verticalCount)/(float)verticalCount,
+				(frame%horizontalCount)/(float)horizontalCount,
+				((frame/horizontalCount)%verticalCount)/(float)verticalCount,
 				1.0f/horizontalCount,1.0f/verticalCount);
 		}
 		timer+=Time.deltaTime;

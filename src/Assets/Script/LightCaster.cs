@@ -5,11 +5,11 @@ public class LightCaster : MonoBehaviour {
 	GameObject obj;
 	Projector projector;
 	static public LightCaster Attach(GameObject obj){
-		LightCaster shadow=obj.GetComponent<LightCaster>();
-		if(shadow==null){
+		LightCaster caster=obj.GetComponent<LightCaster>();
+		if(caster==null){
 			return obj.AddComponent<LightCaster>();
 		}
-		return shadow;
+		return caster;
 	}
 	private void Awake(){
 		obj=new GameObject("BlobShadow");

@@ -154,13 +154,13 @@ public class GUITextureEx:MonoBehaviour{
 		}
 		obj.renderer.enabled=(material!=null)&&(material.mainTexture!=null);
 		if(obj.renderer.enabled){
-			float aspect=Screen.width;
-			float aspect2=Screen.height;
+			float screenWidth=Screen.width;
+			float screenHeight=Screen.height;
 			float width=material.mainTexture.width*texCoords.width;
 			float height=material.mainTexture.height*texCoords.height;
-			obj.transform.position=new Vector3((position.x*2-1)*aspect/aspect2,1-position.y*2,1-depth);
-			obj.transform.localScale=((width*aspect2>height*aspect)?
-				new Vector3(1,height/width,1)*aspect/aspect2:
+			obj.transform.position=new Vector3((position.x*2-1)*screenWidth/screenHeight,1-position.y*2,1-depth);
+			obj.transform.localScale=((width*screenHeight>height*screenWidth)?
+				new Vector3(1,height/width,1)*screenWidth/screenHeight:
 				new Vector3(width/height,1,1))*size;
 		}
 	}

@@ -35,8 +35,8 @@ public class LevelGauge:MonoBehaviour{
 		levelGaugeText.enabled=false;
 	}
 	void Update(){
-		int a=Mathf.RoundToInt((float)level/(float)maxLevel*15);
-		levelGauge.texCoords=new Rect((4+a%4)/8f,(a/4)/8f,0.125f,0.125f);
+		int cellIndex=Mathf.RoundToInt((float)level/(float)maxLevel*15);
+		levelGauge.texCoords=new Rect((4+cellIndex%4)/8f,(cellIndex/4)/8f,0.125f,0.125f);
 		levelGaugeText.text=level.ToString("00")+"/"+maxLevel.ToString("00");
 	}
 }

@@ -36,8 +36,8 @@ public class LifeGauge:MonoBehaviour{
 	}
 	void Update(){
 		float ratio=life/maxLife;
-		int a=Mathf.FloorToInt(ratio*63);
-		lifeGauge.texCoords=new Rect((a%8)*1/16f,(8+a/8)*1/16f,1/16f,1/16f);
+		int cellIndex=Mathf.FloorToInt(ratio*63);
+		lifeGauge.texCoords=new Rect((cellIndex%8)*1/16f,(8+cellIndex/8)*1/16f,1/16f,1/16f);
 		lifeGaugeText.text=(ratio*100).ToString("0")+"%";
 	}
 }

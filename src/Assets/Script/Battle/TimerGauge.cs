@@ -35,8 +35,8 @@ public class TimerGauge:MonoBehaviour{
 		timerGaugeText.enabled=false;
 	}
 	void Update(){
-		int a=Mathf.FloorToInt((1-time/maxTime)*63);
-		timerGauge.texCoords=new Rect((8+a%8)*1/16f,(8+a/8)*1/16f,1/16f,1/16f);
+		int cellIndex=Mathf.FloorToInt((1-time/maxTime)*63);
+		timerGauge.texCoords=new Rect((8+cellIndex%8)*1/16f,(8+cellIndex/8)*1/16f,1/16f,1/16f);
 		System.DateTime t=new System.DateTime(0);
 		t=t.AddSeconds(Mathf.Max(time,0));
 		timerGaugeText.text=t.ToString("ss:ff");

@@ -77,7 +77,7 @@ public class BasicActor : MonoBehaviour
 		ActionRecord newAction = new ActionRecord();
 		
 		newAction.id = id;
-		newAction.behaviour = gameObject.AddComponent<T>() as Behaviour;
+		newAction.behaviour = gameObject.AddComponent<T>();
 		newAction.behaviour.enabled = false;
 
 		FieldInfo fConstCondition = newAction.behaviour.GetType().GetField(
@@ -115,15 +115,15 @@ public class BasicActor : MonoBehaviour
 				};
 		}
 
-		MethodInfo fCancel = newAction.behaviour.GetType().GetMethod(
+		MethodInfo fDeactivate = newAction.behaviour.GetType().GetMethod(
 			"OnDeactivate", 
 			BindingFlags.NonPublic | 
 			BindingFlags.Public |                                                
 			BindingFlags.Instance);		
-		if (fCancel != null)
+		if (fDeactivate != null)
 		{			
 			newAction.onDeactivate = delegate {					
-					fCancel.Invoke(newAction.behaviour, null);
+					fDeactivate.Invoke(newAction.behaviour, null);
 				};
 		}
 

@@ -175,7 +175,7 @@ public class Caller : MonoBehaviour
 
         PreProcess();
 
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.updateCalls != null)
@@ -183,13 +183,13 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.updateCalls.Count; i++)
             {
-                flag &= preCall.updateCalls[i](updateTimer);
+                keepCall &= preCall.updateCalls[i](updateTimer);
             }
 
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -200,7 +200,7 @@ public class Caller : MonoBehaviour
 
     void LateUpdate()
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.lateUpdateCalls != null)
@@ -208,13 +208,13 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.lateUpdateCalls.Count; i++)
             {
-                flag &= preCall.lateUpdateCalls[i](updateTimer);
+                keepCall &= preCall.lateUpdateCalls[i](updateTimer);
             }
 
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -223,20 +223,20 @@ public class Caller : MonoBehaviour
     void FixedUpdate()
     {
 
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.fixedUpdateCalls != null)
         {
             for (int i = 0; i < preCall.fixedUpdateCalls.Count; i++)
             {
-                flag &= preCall.fixedUpdateCalls[i](fixedUpdateTimer);
+                keepCall &= preCall.fixedUpdateCalls[i](fixedUpdateTimer);
             }
 
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -248,7 +248,7 @@ public class Caller : MonoBehaviour
     void OnGUI()
     {
 
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.guiCalls != null)
@@ -256,12 +256,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.guiCalls.Count; i++)
             {
-                flag &= preCall.guiCalls[i]();
+                keepCall &= preCall.guiCalls[i]();
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -270,7 +270,7 @@ public class Caller : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.collisionEnterCalls != null)
@@ -278,12 +278,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.collisionEnterCalls.Count; i++)
             {
-                flag &= preCall.collisionEnterCalls[i](collision);
+                keepCall &= preCall.collisionEnterCalls[i](collision);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -291,7 +291,7 @@ public class Caller : MonoBehaviour
 
     void OnCollisionStay(Collision collision)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.collisionStayCalls != null)
@@ -299,12 +299,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.collisionStayCalls.Count; i++)
             {
-                flag &= preCall.collisionStayCalls[i](collision);
+                keepCall &= preCall.collisionStayCalls[i](collision);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -312,7 +312,7 @@ public class Caller : MonoBehaviour
 
     void OnCollisionExit(Collision collision)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.collisionExitCalls != null)
@@ -320,12 +320,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.collisionExitCalls.Count; i++)
             {
-                flag &= preCall.collisionExitCalls[i](collision);
+                keepCall &= preCall.collisionExitCalls[i](collision);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -333,7 +333,7 @@ public class Caller : MonoBehaviour
 
     void OnTriggerEnter(Collider collider)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.triggerEnterCalls != null)
@@ -341,12 +341,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.triggerEnterCalls.Count; i++)
             {
-                flag &= preCall.triggerEnterCalls[i](collider);
+                keepCall &= preCall.triggerEnterCalls[i](collider);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -354,7 +354,7 @@ public class Caller : MonoBehaviour
 
     void OnTriggerStay(Collider collider)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.triggerStayCalls != null)
@@ -362,12 +362,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.triggerStayCalls.Count; i++)
             {
-                flag &= preCall.triggerStayCalls[i](collider);
+                keepCall &= preCall.triggerStayCalls[i](collider);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -375,7 +375,7 @@ public class Caller : MonoBehaviour
 
     void OnTriggerExit(Collider collider)
     {
-        bool flag = true;
+        bool keepCall = true;
 
         // 前コールの処理
         if (preCall != null && preCall.triggerExitCalls != null)
@@ -383,12 +383,12 @@ public class Caller : MonoBehaviour
 
             for (int i = 0; i < preCall.triggerExitCalls.Count; i++)
             {
-                flag &= preCall.triggerExitCalls[i](collider);
+                keepCall &= preCall.triggerExitCalls[i](collider);
             }
         }
 
         // 禁止条件が満たされた時の処理
-        if (!flag)
+        if (!keepCall)
         {
             FinalizeCall();
         }
@@ -1792,7 +1792,7 @@ public class Caller : MonoBehaviour
             {
                 if (mCalls[i].id == id)
                 {
-                    permitFlag |= (1 << ((i - 1) & 0x1f));
+                    permitFlag |= 1 << (i - 1);
                     return;
                 }
             }

@@ -182,11 +182,11 @@ public class GUITextEx : MonoBehaviour {
 			for (int x=0; x<count.Key; ++x) {
 				for (int y=0; y<count.Value; ++y) {
 					int p = (y*count.Key+x)*4;
-					Vector2 size = new Vector2(1/32f, 1/16f);
-					_v[p] = origin + Vector2.Scale(size, new Vector2(x, -y));
-					_v[p+1] = origin + Vector2.Scale(size, new Vector2(x+1, -y));
-					_v[p+2] = origin + Vector2.Scale(size, new Vector2(x, -y-1));
-					_v[p+3] = origin + Vector2.Scale(size, new Vector2(x+1, -y-1));
+					Vector2 cellSize = new Vector2(1/32f, 1/16f);
+					_v[p] = origin + Vector2.Scale(cellSize, new Vector2(x, -y));
+					_v[p+1] = origin + Vector2.Scale(cellSize, new Vector2(x+1, -y));
+					_v[p+2] = origin + Vector2.Scale(cellSize, new Vector2(x, -y-1));
+					_v[p+3] = origin + Vector2.Scale(cellSize, new Vector2(x+1, -y-1));
 				}
 			}
 			_mesh.vertices = _v;
@@ -252,11 +252,11 @@ public class GUITextEx : MonoBehaviour {
 			for (int x=0; x<count.Key; ++x) {
 				for (int y=0; y<count.Value; ++y) {
 					int p = (y*count.Key+x)*4;
-					Vector2 size = new Vector2(1/32f, 1/16f);
-					_v[p] = Vector2.Scale(size, new Vector2(x, -y));
-					_v[p+1] = Vector2.Scale(size, new Vector2(x+1, -y));
-					_v[p+2] = Vector2.Scale(size, new Vector2(x, -y-1));
-					_v[p+3] = Vector2.Scale(size, new Vector2(x+1, -y-1));
+					Vector2 cellSize = new Vector2(1/32f, 1/16f);
+					_v[p] = Vector2.Scale(cellSize, new Vector2(x, -y));
+					_v[p+1] = Vector2.Scale(cellSize, new Vector2(x+1, -y));
+					_v[p+2] = Vector2.Scale(cellSize, new Vector2(x, -y-1));
+					_v[p+3] = Vector2.Scale(cellSize, new Vector2(x+1, -y-1));
 				}
 			}
 			_mesh.vertices = _v;

@@ -44,12 +44,12 @@ public class ToggleBubbleLogic : MonoBehaviour
             if (prestate)
             {
                 SoundSingleton.Play("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOffSound");
-                renderer.sharedMaterial = (Resources.Load("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOffBubbleSphereMaterial") as Material);
+                renderer.sharedMaterial = Resources.Load("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOffBubbleSphereMaterial") as Material;
             }
             else
             {
                 SoundSingleton.Play("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOnSound");
-                renderer.sharedMaterial = (Resources.Load("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOnBubbleSphereMaterial") as Material);
+                renderer.sharedMaterial = Resources.Load("General/Gimmicks/Bubbles/SwitchBubble/res/SwitchOnBubbleSphereMaterial") as Material;
             }
             prestate = !prestate;
         }
